@@ -1,0 +1,26 @@
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>Each test starts from an empty world and no saved prefs; the stand-in's state is static.</summary>
+public abstract class GameTest
+{
+    protected GameTest()
+    {
+        Engine.Reset();
+        PlayerPrefs.DeleteAll();
+    }
+
+    protected static GameObject Obj(string name, GameObject parent = null, string tag = "Untagged", int layer = 0)
+    {
+        var go = new GameObject(name) { tag = tag, layer = layer };
+        if (parent != null) go.transform.parent = parent.transform;
+        return go;
+    }
+
+    /// <summary>Sets a serialized field, public or private, as the inspector would.</summary>
+    protected static void Set(object target, string field, object value) =>
+        target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(target, value);
+}
