@@ -43,7 +43,7 @@ public class CheckOptions : MonoBehaviour
         //Texturequality Option
         if (PlayerPrefs.GetInt("Textures") == 0)
         {
-            QualitySettings.masterTextureLimit = 2;
+            QualitySettings.masterTextureLimit = 0;
         }
         else if (PlayerPrefs.GetInt("Textures") == 1)
         {
@@ -51,7 +51,7 @@ public class CheckOptions : MonoBehaviour
         }
         else if (PlayerPrefs.GetInt("Textures") == 2)
         {
-            QualitySettings.masterTextureLimit = 0;
+            QualitySettings.masterTextureLimit = 2;
         }
 
 

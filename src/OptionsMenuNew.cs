@@ -14,7 +14,8 @@ public class OptionsMenuNew : MonoBehaviour {
 
 
     /// <summary>
-    /// These are cached slider values. The volume handlers save the cached value to PlayerPrefs.
+    /// These are cached slider values. The volume handlers read their slider into the cache, then
+    /// save it to PlayerPrefs.
     /// </summary>
     private float sliderValue = 0.3f, sliderValueSFX = 0.5f, sliderValueVoulme = 0.5f, sliderValueFOV = 0.5f;
     private float sliderFOV = 60f;
@@ -564,22 +565,22 @@ public class OptionsMenuNew : MonoBehaviour {
     {
 
 
-        PlayerPrefs.SetFloat("MusicVolume", sliderValue);
         sliderValue = musicSlider.GetComponent<Slider>().value;
+        PlayerPrefs.SetFloat("MusicVolume", sliderValue);
 
     }
 
     public void SFXSlider()
     {
-        PlayerPrefs.SetFloat("SFXVolume", sliderValueSFX);
         sliderValueSFX = sfxSlider.GetComponent<Slider>().value;
+        PlayerPrefs.SetFloat("SFXVolume", sliderValueSFX);
 
     }
 
     public void VoiceSlider()
     {
-        PlayerPrefs.SetFloat("VoiceVolume", sliderValueVoulme);
         sliderValueVoulme = voiceSlider.GetComponent<Slider>().value;
+        PlayerPrefs.SetFloat("VoiceVolume", sliderValueVoulme);
     }
 
     public void FOVSlider()
