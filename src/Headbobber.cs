@@ -42,10 +42,13 @@ public class Headbobber : MonoBehaviour
             float totalAxes = Mathf.Abs(horizontal) + Mathf.Abs(vertical);
             totalAxes = Mathf.Clamp(totalAxes, 0.0f, 1.0f);
             translateChange = totalAxes * translateChange;
+            cSharpConversion.y = midpoint + translateChange;
+        }
+        else
+        {
+            cSharpConversion.y = midpoint;
         }
 
-        // The computed change is never applied; the position written back is the one read at the
-        // start of the frame.
         transform.localPosition = cSharpConversion;
     }
 }
