@@ -6,12 +6,6 @@ using Xunit;
 
 public class GameFlowTests : GameTest
 {
-    static void LoadLevel(int buildIndex)
-    {
-        SceneManager.LoadScene(buildIndex);
-        Engine.Step();
-    }
-
     static GameObject Player()
     {
         var player = Obj("Player", tag: "Player");

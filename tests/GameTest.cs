@@ -13,6 +13,13 @@ public abstract class GameTest
         PlayerPrefs.DeleteAll();
     }
 
+    /// <summary>Makes a build index the active scene, as the scripts' scene checks need.</summary>
+    protected static void LoadLevel(int buildIndex)
+    {
+        UnityEngine.SceneManagement.SceneManager.LoadScene(buildIndex);
+        Engine.Step();
+    }
+
     protected static GameObject Obj(string name, GameObject parent = null, string tag = "Untagged", int layer = 0)
     {
         var go = new GameObject(name) { tag = tag, layer = layer };

@@ -119,6 +119,9 @@ public sealed class Rig
         return item;
     }
 
+    /// <summary>Stands the player so that the camera looks at the target from one unit away.</summary>
+    public void Aim(Vector3 target) => Player.transform.position = target + new Vector3(0, -1, -1);
+
     public static void Click(KeyCode key = KeyCode.Mouse0)
     {
         Input.Press(key);
