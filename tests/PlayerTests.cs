@@ -6,8 +6,6 @@ using Xunit;
 
 public class PlayerTests : GameTest
 {
-    static float Alpha(string prompt) => Rig.Prompt(prompt).GetComponent<CanvasGroup>().alpha;
-
     [Fact]
     public void ExamineShowsTheCopyRevealsTheNameAndRightClickRestores()
     {
@@ -20,7 +18,7 @@ public class PlayerTests : GameTest
         var copy = item.TargetExaminableObject;
         Engine.Step();
         Engine.Step();
-        Assert.True(rig.Raycast.interact_Crosshair.activeSelf && Alpha("examineControls") > 0);
+        Assert.True(rig.Raycast.interact_Crosshair.activeSelf && Rig.Alpha("examineControls") > 0);
 
         Rig.Click();
         Assert.True(copy.activeInHierarchy && !item.gameObject.activeSelf);
@@ -120,7 +118,7 @@ public class PlayerTests : GameTest
         Engine.Step();
         Rig.Click(KeyCode.Mouse1);
         Assert.Same(rig.Hand_.transform, item.transform.parent);
-        Assert.True(Alpha("dropIcon") > 0);
+        Assert.True(Rig.Alpha("dropIcon") > 0);
 
         wall.transform.position = new Vector3(0, 0, 50);
         var shelf = Rig.Box("Shelf", rig.Hand_.transform.position, layer: 10, size: 0.01f);

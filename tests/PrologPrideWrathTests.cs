@@ -7,39 +7,6 @@ public class PrologPrideWrathTests : GameTest
 {
     const int Prolog = 1, Pride = 2, Wrath = 5;
 
-    static float Alpha(string prompt) => Rig.Prompt(prompt).GetComponent<CanvasGroup>().alpha;
-
-    static AudioSource Sound(GameObject go)
-    {
-        var source = go.GetComponent<AudioSource>() ?? go.AddComponent<AudioSource>();
-        source.clip = Rig.Clip(go.name, 5);
-        return source;
-    }
-
-    static Animation Anim(GameObject go, string clip = null, float length = 1)
-    {
-        var anim = go.AddComponent<Animation>();
-        if (clip == null) anim.clip = new AnimationClip { length = length };
-        else anim.AddClip(new AnimationClip { length = length }, clip);
-        return anim;
-    }
-
-    /// <summary>A held item with the child that placing it moves to layer 8.</summary>
-    static GameObject Held(Rig rig, string name)
-    {
-        var item = Rig.Box(name, Vector3.zero);
-        Rig.Make("Part", item);
-        return rig.Hold(item);
-    }
-
-    static void PlaceOn(Rig rig, GameObject spot, string held)
-    {
-        Held(rig, held);
-        rig.Aim(spot.transform.position);
-        Engine.Step();
-        Rig.Click();
-    }
-
     [Fact]
     public void TheKnifeCutsOnlyATouchedRopeWhichGoesWhenItsClipEnds()
     {
@@ -47,12 +14,12 @@ public class PrologPrideWrathTests : GameTest
         var rig = new Rig("ropeControls");
         rig.Player.AddComponent<checkColider>();
         rig.Hand_.AddComponent<UseItems>();
-        var cut = Sound(rig.Hand_);
+        var cut = Rig.Sound(rig.Hand_);
         var knife = rig.Hold(Rig.Make("Knife"));
         var rope = Rig.Box("Rope", new Vector3(0, 0, 5), size: 3);
         rope.tag = "Rope";
         rope.GetComponent<BoxCollider>().isTrigger = true;
-        var anim = Anim(rope, "KnifeCutRope");
+        var anim = Rig.Anim(rope, "KnifeCutRope");
         Engine.Step();
         Rig.Click(KeyCode.E);
         Assert.Same(rig.Hand_.transform, knife.transform.parent);
@@ -60,7 +27,7 @@ public class PrologPrideWrathTests : GameTest
         rope.transform.position = rig.Player.transform.position;
         Engine.Step();
         Engine.Step();
-        Assert.True(Alpha("ropeControls") > 0);
+        Assert.True(Rig.Alpha("ropeControls") > 0);
         Rig.Click(KeyCode.E);
         Assert.True(knife == null && anim.isPlaying && cut.isPlaying);
         Engine.Run(0.9f);
@@ -86,7 +53,7 @@ public class PrologPrideWrathTests : GameTest
         keypad.correct = Rig.Clip("correct");
         keypad.wrong = Rig.Clip("wrong");
         keypad.door = Rig.Make("Door");
-        var doorSound = Sound(keypad.door);
+        var doorSound = Rig.Sound(keypad.door);
         var clues = Rig.Make("Clues").AddComponent<PrologCodeFound>();
         clues.found = Rig.Make("Found");
         clues.notfound = Rig.Make("NotFound");
@@ -139,11 +106,11 @@ public class PrologPrideWrathTests : GameTest
         Rig.Make("Interact").AddComponent<Interact>();
         var desk = Rig.Make("Desk").AddComponent<DeskPuzzle>();
         desk.door1 = Rig.Make("Door");
-        Sound(desk.door1);
+        Rig.Sound(desk.door1);
         var slots = new GameObject[order.Length];
         for (int i = 0; i < order.Length; i++) slots[i] = Rig.Box("BH" + i, new Vector3(i * 2, 0, 3), parent: desk.gameObject);
         Engine.Step();
-        for (int i = 0; i < order.Length; i++) PlaceOn(rig, slots[i], order[i]);
+        for (int i = 0; i < order.Length; i++) rig.PlaceOn(slots[i], order[i]);
         var book = slots[0].transform.GetChild(0);
         Assert.Equal((8, 8), (book.gameObject.layer, book.GetChild(0).gameObject.layer));
         Assert.Equal(UnityEngine.Rendering.ShadowCastingMode.Off, book.GetComponent<MeshRenderer>().shadowCastingMode);
@@ -170,19 +137,19 @@ public class PrologPrideWrathTests : GameTest
         var rig = new Rig("useControls", "bookControls");
         Rig.Make("Interact").AddComponent<Interact>();
         var tvLock = Rig.Box("TVLock", new Vector3(0, 0, 1));
-        var anim = Anim(tvLock, "TVOpen");
+        var anim = Rig.Anim(tvLock, "TVOpen");
         var screen = Rig.Box("TVScreen", new Vector3(0, 0, 3), parent: tvLock).GetComponent<MeshRenderer>();
         screen.enabled = false;
         Engine.Run(0.5f);
         Rig.Click(KeyCode.E);
-        Assert.False(anim.isPlaying || Alpha("useControls") > 0);
+        Assert.False(anim.isPlaying || Rig.Alpha("useControls") > 0);
 
         var key = rig.Hold(Rig.Make("TVKey"));
         Engine.Run(0.5f);
-        Assert.True(Alpha("useControls") > 0);
+        Assert.True(Rig.Alpha("useControls") > 0);
         rig.Aim(Rig.Box("Wall", new Vector3(0, 0, 20)).transform.position);
         Engine.Run(0.6f);
-        Assert.Equal(0f, Alpha("useControls"));
+        Assert.Equal(0f, Rig.Alpha("useControls"));
 
         rig.Aim(tvLock.transform.position);
         Engine.Step();
@@ -212,7 +179,7 @@ public class PrologPrideWrathTests : GameTest
         }
         code.door1 = Rig.Make("Door1");
         code.door2 = Rig.Make("Door2");
-        Sound(code.door1);
+        Rig.Sound(code.door1);
         Engine.Step();
         Rig.Click();
         Assert.True(code.paperUI.gameObject.activeSelf && Cursor.visible && !rig.Player.GetComponent<FirstPersonController>().enabled);
@@ -242,11 +209,11 @@ public class PrologPrideWrathTests : GameTest
         var frame = Rig.Box("frametexture", new Vector3(0, 0, 1));
         frame.transform.rotation = Quaternion.Euler(0, 30, 0);
         Engine.Step();
-        var other = Held(rig, "Photo");
+        var other = rig.Held( "Photo");
         Rig.Click();
         Assert.Same(rig.Hand_.transform, other.transform.parent);
         other.transform.SetParent(null);
-        var picture = Held(rig, "envypicture");
+        var picture = rig.Held( "envypicture");
         picture.transform.localScale = Vector3.one * 1.5f;
         Engine.Step();
         Rig.Click();
@@ -264,9 +231,9 @@ public class PrologPrideWrathTests : GameTest
         Input.mousePosition = new Vector3(Screen.width / 2f, Screen.height / 2f, 0);
         Rig.Make("Interact").AddComponent<Interact>();
         var frame = Rig.Make("GateFrame");
-        var frameAnim = Anim(frame);
+        var frameAnim = Rig.Anim(frame);
         var gate = Rig.Box("LockedGate", new Vector3(0, 0, 1), parent: frame);
-        var gateSound = Sound(gate);
+        var gateSound = Rig.Sound(gate);
         var piece = Rig.Box("CCA", new Vector3(0, -2, 1), parent: gate, size: 0.2f);
         piece.AddComponent<Rigidbody>().isKinematic = true;
         piece.AddComponent<detactGround>();
@@ -274,11 +241,11 @@ public class PrologPrideWrathTests : GameTest
         bars.SetActive(false);
         Rig.Box("floor", new Vector3(0, -2.2f, 1));
         var hammer = rig.Hold(Rig.Make("Hammer"));
-        var swing = Anim(hammer);
+        var swing = Rig.Anim(hammer);
         hammer.AddComponent<hammerswing>();
         Engine.Step();
         Engine.Step();
-        Assert.True(Alpha("hammerControls") > 0);
+        Assert.True(Rig.Alpha("hammerControls") > 0);
 
         Rig.Click(KeyCode.E);
         Assert.True(swing.isPlaying);
@@ -304,7 +271,7 @@ public class PrologPrideWrathTests : GameTest
     {
         Rig.Make("Interact").AddComponent<Interact>();
         var tray = Rig.Make("Tray").AddComponent<traypuzzle>();
-        Sound(tray.gameObject);
+        Rig.Sound(tray.gameObject);
         var row = Rig.Make("Row", tray.gameObject);
         tray.cubespots = new[] { Rig.Box("CubeSpot1", new Vector3(0, 0, 3), parent: row), Rig.Box("CubeSpot2", new Vector3(2, 0, 3), parent: row) };
         tray.answers = new[] { "Cube_A", "Cube_B" };
@@ -318,7 +285,7 @@ public class PrologPrideWrathTests : GameTest
         lights.lightdoor.AddComponent<Rigidbody>().isKinematic = true;
         tray.lightspuzzle = lights.gameObject;
         Engine.Step();
-        for (int i = 0; i < cubes.Length; i++) PlaceOn(rig, tray.cubespots[i], cubes[i]);
+        for (int i = 0; i < cubes.Length; i++) rig.PlaceOn(tray.cubespots[i], cubes[i]);
         return (tray, lights.lightdoor);
     }
 
@@ -346,7 +313,7 @@ public class PrologPrideWrathTests : GameTest
         foreach (var name in new[] { "H", "L", "R", "trybutton" })
         {
             var button = Rig.Box(name, new Vector3(x += 2, 0, 1));
-            Anim(button, length: 0.05f);
+            Rig.Anim(button, length: 0.05f);
         }
         void Press(string button, int times)
         {
@@ -372,8 +339,8 @@ public class PrologPrideWrathTests : GameTest
     {
         var rig = new Rig("keyControls");
         var lift = Rig.Box("fortlift", new Vector3(0, 0, 1));
-        var anim = Anim(lift);
-        var sound = Sound(lift);
+        var anim = Rig.Anim(lift);
+        var sound = Rig.Sound(lift);
         lift.AddComponent<forklift>();
         var other = rig.Hold(Rig.Make("Key"));
         Engine.Step();

@@ -122,6 +122,42 @@ public sealed class Rig
     /// <summary>Stands the player so that the camera looks at the target from one unit away.</summary>
     public void Aim(Vector3 target) => Player.transform.position = target + new Vector3(0, -1, -1);
 
+    public static float Alpha(string prompt) => Prompt(prompt).GetComponent<CanvasGroup>().alpha;
+
+    /// <summary>The object's AudioSource, with a clip named after it.</summary>
+    public static AudioSource Sound(GameObject go)
+    {
+        var source = go.GetComponent<AudioSource>() ?? go.AddComponent<AudioSource>();
+        source.clip = Clip(go.name, 5);
+        return source;
+    }
+
+    /// <summary>An Animation with a default clip, or with the clip by that name.</summary>
+    public static Animation Anim(GameObject go, string clip = null, float length = 1)
+    {
+        var anim = go.AddComponent<Animation>();
+        if (clip == null) anim.clip = new AnimationClip { length = length };
+        else anim.AddClip(new AnimationClip { length = length }, clip);
+        return anim;
+    }
+
+    /// <summary>A held item with the child that placing it moves to layer 8.</summary>
+    public GameObject Held(string name)
+    {
+        var item = Box(name, Vector3.zero);
+        Make("Part", item);
+        return Hold(item);
+    }
+
+    /// <summary>Takes an item in hand, aims at the spot and clicks.</summary>
+    public void PlaceOn(GameObject spot, string held)
+    {
+        Held(held);
+        Aim(spot.transform.position);
+        Engine.Step();
+        Click();
+    }
+
     public static void Click(KeyCode key = KeyCode.Mouse0)
     {
         Input.Press(key);
