@@ -130,6 +130,22 @@ public class greedsafe : MonoBehaviour
                         goback = true;
                         gobackcontrols.SetActive(false);
                     }
+                    else if (Input.GetKeyDown(KeyCode.Mouse0))
+                    {
+                        // As on the suitcase, the freed cursor clicks a spinner: its digit steps
+                        // on, 9 back to 0, it turns a tenth of a turn, and the code is checked.
+                        RaycastHit hit;
+                        Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
+                        if (Physics.Raycast(ray, out hit, 1.5f) && hit.transform.name.StartsWith("SpinnerCode"))
+                        {
+                            if (hit.transform.name == "SpinnerCode1") SpinnerCode1 = (SpinnerCode1 + 1) % 10;
+                            if (hit.transform.name == "SpinnerCode2") SpinnerCode2 = (SpinnerCode2 + 1) % 10;
+                            if (hit.transform.name == "SpinnerCode3") SpinnerCode3 = (SpinnerCode3 + 1) % 10;
+                            if (hit.transform.name == "SpinnerCode4") SpinnerCode4 = (SpinnerCode4 + 1) % 10;
+                            hit.transform.Rotate(new Vector3(0f, 36f, 0f));
+                            checkNumber();
+                        }
+                    }
                 }
             }
         }

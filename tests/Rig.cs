@@ -158,6 +158,14 @@ public sealed class Rig
         Click();
     }
 
+    /// <summary>Points the free mouse at a world point, for the main camera looking along +z.</summary>
+    public static void MouseAt(Vector3 p)
+    {
+        p -= UnityEngine.Camera.main.transform.position;
+        float tan = Mathf.Sin(Mathf.PI / 6) / Mathf.Sin(Mathf.PI / 3);
+        Input.mousePosition = new Vector3((0.5f + p.x / p.z / (2 * tan * Screen.width / Screen.height)) * Screen.width, (0.5f + p.y / p.z / (2 * tan)) * Screen.height, 0);
+    }
+
     public static void Click(KeyCode key = KeyCode.Mouse0)
     {
         Input.Press(key);

@@ -405,13 +405,6 @@ public class SlothGluttonyEnvyTests : GameTest
         Assert.True(puzzle.door.GetComponent<Animation>().isPlaying && puzzle.door.GetComponent<AudioSource>().isPlaying);
     }
 
-    /// <summary>Points the free mouse at a world point, for the camera at the origin looking along +z.</summary>
-    static void MouseAt(Vector3 p)
-    {
-        float tan = Mathf.Sin(Mathf.PI / 6) / Mathf.Sin(Mathf.PI / 3);
-        Input.mousePosition = new Vector3((0.5f + p.x / p.z / (2 * tan * Screen.width / Screen.height)) * Screen.width, (0.5f + p.y / p.z / (2 * tan)) * Screen.height, 0);
-    }
-
     [Fact]
     public void TheSuitcaseOpensAtSevenOneSixNine()
     {
@@ -426,7 +419,7 @@ public class SlothGluttonyEnvyTests : GameTest
         Engine.Step();
         void Spin(int spinner, int times)
         {
-            MouseAt(spinners[spinner - 1].transform.position);
+            Rig.MouseAt(spinners[spinner - 1].transform.position);
             for (int i = 0; i < times; i++) Rig.Click();
         }
         Rig.Click();
@@ -440,7 +433,7 @@ public class SlothGluttonyEnvyTests : GameTest
         Assert.True(cube.activeSelf && rig.Player.GetComponent<FirstPersonController>().enabled && !anim.isPlaying);
         Engine.Run(1.5f); // the return trips started on each frame of the first second end too
 
-        MouseAt(new Vector3(0, 0, 1));
+        Rig.MouseAt(new Vector3(0, 0, 1));
         Rig.Click();
         Spin(1, 7);
         Spin(2, 1);
@@ -476,7 +469,7 @@ public class SlothGluttonyEnvyTests : GameTest
         {
             foreach (var k in sequence.Split(' '))
             {
-                MouseAt(buttons[System.Array.IndexOf(keys, k)].transform.position);
+                Rig.MouseAt(buttons[System.Array.IndexOf(keys, k)].transform.position);
                 Rig.Click();
             }
         }
