@@ -58,8 +58,6 @@ namespace UnityEngine
         public string tag = "Untagged";
         public int layer;
 
-        public GameObject() : this("New Game Object") { }
-
         public GameObject(string name)
         {
             this.name = name;
@@ -76,8 +74,6 @@ namespace UnityEngine
         {
             if (active != value) Engine.ChangeActivity(this, () => active = value);
         }
-
-        public bool CompareTag(string t) => tag == t;
 
         public T AddComponent<T>() where T : Component
         {

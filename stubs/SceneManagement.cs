@@ -13,7 +13,6 @@ namespace UnityEngine
     public class AsyncOperation
     {
         public bool allowSceneActivation = true;
-        public bool isDone { get; internal set; }
     }
 
     internal static class ProjectSettings
@@ -71,7 +70,6 @@ namespace UnityEngine.SceneManagement
             if (ready.op != null)
             {
                 loading.Remove(ready);
-                ready.op.isDone = true;
                 pending = ready.index;
             }
             if (pending is int index)

@@ -8,11 +8,11 @@ public class GameFlowTests : GameTest
 {
     static GameObject Player()
     {
-        var player = Obj("Player", tag: "Player");
+        var player = Rig.Make("Player", tag: "Player");
         player.AddComponent<CharacterController>();
         player.AddComponent<FirstPersonController>();
         player.AddComponent<SmartInputManager>();
-        Obj("Camera", player).AddComponent<Headbobber>();
+        Rig.Make("Camera", player).AddComponent<Headbobber>();
         return player;
     }
 
@@ -20,13 +20,13 @@ public class GameFlowTests : GameTest
     public void PauseMenuFreesTheCursorAndStopsThePlayerUntilClosed()
     {
         LoadLevel(2);
-        var pause = Obj("PauseManager");
+        var pause = Rig.Make("PauseManager");
         pause.AddComponent<CuroserLock>();
         var menu = pause.AddComponent<PauseMenu>();
-        menu.pauseMenu = Obj("PausePanel");
+        menu.pauseMenu = Rig.Make("PausePanel");
         menu.pauseMenu.SetActive(false);
         var player = Player();
-        var crosshair = Obj("Crosshair", tag: "Crosshair");
+        var crosshair = Rig.Make("Crosshair", tag: "Crosshair");
         Engine.Step();
         Assert.False(pause.GetComponent<CuroserLock>().enabled);
         Assert.Equal((CursorLockMode.Locked, false), (Cursor.lockState, Cursor.visible));
@@ -49,7 +49,7 @@ public class GameFlowTests : GameTest
     [Fact]
     public void CursorLockKeepsTheCursorLockedWhileEnabled()
     {
-        Obj("Lock").AddComponent<CuroserLock>();
+        Rig.Make("Lock").AddComponent<CuroserLock>();
         Engine.Step();
         Assert.Equal((CursorLockMode.Locked, false), (Cursor.lockState, Cursor.visible));
     }
@@ -57,10 +57,10 @@ public class GameFlowTests : GameTest
     [Fact]
     public void LevelLoaderShowsTheLoadingScreenThenLoadsTheLevel()
     {
-        var loader = Obj("LevelLoader").AddComponent<LevelLoader>();
-        loader.LoadingScreen = Obj("LoadingScreen");
+        var loader = Rig.Make("LevelLoader").AddComponent<LevelLoader>();
+        loader.LoadingScreen = Rig.Make("LoadingScreen");
         loader.LoadingScreen.SetActive(false);
-        loader.sinsCan = new[] { Obj("Pride"), Obj("Greed") };
+        loader.sinsCan = new[] { Rig.Make("Pride"), Rig.Make("Greed") };
         Engine.Step();
         loader.disableOthers();
         Assert.False(loader.sinsCan[0].activeSelf || loader.sinsCan[1].activeSelf);
@@ -83,24 +83,24 @@ public class GameFlowTests : GameTest
     static TimedLevel TimedScene(int buildIndex, bool normal = false)
     {
         LoadLevel(buildIndex);
-        var id = Obj("WinnerID", tag: "WinnerID").AddComponent<winnerId>();
+        var id = Rig.Make("WinnerID", tag: "WinnerID").AddComponent<winnerId>();
         id.setDif(normal);
-        var level = new TimedLevel { Player = Player(), Crosshair = Obj("Crosshair", tag: "Crosshair") };
-        level.OverCam = Obj("GameOverCam");
+        var level = new TimedLevel { Player = Player(), Crosshair = Rig.Make("Crosshair", tag: "Crosshair") };
+        level.OverCam = Rig.Make("GameOverCam");
         level.OverCam.AddComponent<Camera>().enabled = false;
         level.OverCam.AddComponent<AudioListener>().enabled = false;
         var anim = level.OverCam.AddComponent<Animation>();
         anim.clip = new AnimationClip { length = 5 };
         anim.enabled = false;
-        level.ExamCam = Obj("ExaminableCamera");
-        level.ExamUI = Obj("ExamineUI");
-        var ambient = Obj("Ambient", tag: "Ambient");
+        level.ExamCam = Rig.Make("ExaminableCamera");
+        level.ExamUI = Rig.Make("ExamineUI");
+        var ambient = Rig.Make("Ambient", tag: "Ambient");
         ambient.AddComponent<AudioSource>();
         level.Music = ambient.AddComponent<BGMusic>();
         level.Music.over = AudioClip.Create("over", 441000, 1, 44100, false);
-        Obj("GameSettings");
-        level.Clock = Obj("GameManager", tag: "GM").AddComponent<timer>();
-        level.Clock.timerText = Obj("Time", Obj("TimerCanvas")).AddComponent<Text>();
+        Rig.Make("GameSettings");
+        level.Clock = Rig.Make("GameManager", tag: "GM").AddComponent<timer>();
+        level.Clock.timerText = Rig.Make("Time", Rig.Make("TimerCanvas")).AddComponent<Text>();
         return level;
     }
 
@@ -160,20 +160,20 @@ public class GameFlowTests : GameTest
     static Ending EndScene(int buildIndex, string winner)
     {
         LoadLevel(buildIndex);
-        var end = new Ending { Player = Player(), Crosshair = Obj("Crosshair", tag: "Crosshair") };
+        var end = new Ending { Player = Player(), Crosshair = Rig.Make("Crosshair", tag: "Crosshair") };
         end.Crosshair.AddComponent<CanvasGroup>();
         if (winner != null)
         {
-            end.WinnerID = Obj("WinnerID", tag: "WinnerID");
+            end.WinnerID = Rig.Make("WinnerID", tag: "WinnerID");
             end.WinnerID.AddComponent<winnerId>().setID(winner);
         }
-        end.Clock = Obj("GameManager", tag: "GM").AddComponent<timer>();
-        end.Clock.timerText = Obj("Time", Obj("TimerCanvas")).AddComponent<Text>();
-        end.Black = Obj("Black");
+        end.Clock = Rig.Make("GameManager", tag: "GM").AddComponent<timer>();
+        end.Clock.timerText = Rig.Make("Time", Rig.Make("TimerCanvas")).AddComponent<Text>();
+        end.Black = Rig.Make("Black");
         end.Black.AddComponent<CanvasGroup>().alpha = 0;
         end.Black.AddComponent<ES_UIFade>();
-        Obj("EndText", end.Black).AddComponent<Text>();
-        var trigger = Obj("End");
+        Rig.Make("EndText", end.Black).AddComponent<Text>();
+        var trigger = Rig.Make("End");
         trigger.transform.position = new Vector3(0, 0, 10);
         trigger.AddComponent<BoxCollider>().isTrigger = true;
         trigger.AddComponent<endPride>().blackImage = end.Black;
@@ -218,7 +218,7 @@ public class GameFlowTests : GameTest
     [Fact]
     public void MonologueShowsItsLinesInTurnAndEndsEmpty()
     {
-        var text = Obj("Subtitles").AddComponent<Text>();
+        var text = Rig.Make("Subtitles").AddComponent<Text>();
         text.gameObject.AddComponent<subtitles>();
         Engine.Step();
         Engine.Run(2.9f);
@@ -237,8 +237,8 @@ public class GameFlowTests : GameTest
     public void MonologuePlaysAndSetsTheEffectVolume()
     {
         PlayerPrefs.SetFloat("SFXVolume", 0.4f);
-        var raycast = Obj("Raycast", tag: "Raycast").AddComponent<AudioSource>();
-        var voice = Obj("Monologue").AddComponent<AudioSource>();
+        var raycast = Rig.Make("Raycast", tag: "Raycast").AddComponent<AudioSource>();
+        var voice = Rig.Make("Monologue").AddComponent<AudioSource>();
         voice.clip = AudioClip.Create("monologue", 441000, 1, 44100, false);
         voice.gameObject.AddComponent<startMonlog>();
         Engine.Step();

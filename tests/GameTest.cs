@@ -20,13 +20,6 @@ public abstract class GameTest
         Engine.Step();
     }
 
-    protected static GameObject Obj(string name, GameObject parent = null, string tag = "Untagged", int layer = 0)
-    {
-        var go = new GameObject(name) { tag = tag, layer = layer };
-        if (parent != null) go.transform.parent = parent.transform;
-        return go;
-    }
-
     /// <summary>Sets a serialized field, public or private, as the inspector would.</summary>
     protected static void Set(object target, string field, object value) =>
         target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(target, value);

@@ -10,10 +10,10 @@ public class OptionsTests : GameTest
     /// <summary>The options menu with a Text, or a Slider, on each row object it names.</summary>
     static OptionsMenuNew OptionsMenu()
     {
-        var menu = Obj("Options").AddComponent<OptionsMenuNew>();
+        var menu = Rig.Make("Options").AddComponent<OptionsMenuNew>();
         foreach (var f in typeof(OptionsMenuNew).GetFields().Where(f => f.FieldType == typeof(GameObject)))
         {
-            var row = Obj(f.Name);
+            var row = Rig.Make(f.Name);
             if (f.Name.EndsWith("Slider")) row.AddComponent<Slider>(); else row.AddComponent<Text>();
             f.SetValue(menu, row);
         }
@@ -121,9 +121,9 @@ public class OptionsTests : GameTest
     public void HebrewRelabelsEveryRowAndEnglishBringsItBack()
     {
         PlayerPrefs.SetInt("language", 0);
-        var local = Obj("Localize").AddComponent<Localize>();
-        local.menu = Obj("Menu");
-        local.selectLang = Obj("SelectLanguage");
+        var local = Rig.Make("Localize").AddComponent<Localize>();
+        local.menu = Rig.Make("Menu");
+        local.selectLang = Rig.Make("SelectLanguage");
         var menu = OptionsMenu();
         Engine.Run(0.5f);
 
@@ -145,13 +145,13 @@ public class OptionsTests : GameTest
     {
         PlayerPrefs.SetFloat("MusicVolume", 0.4f);
         PlayerPrefs.SetFloat("XSensitivity", 0.6f);
-        var options = Obj("InGameOptions").AddComponent<inGameOptions>();
-        options.musicSlider = Obj("Music");
-        options.sfxSlider = Obj("SFX");
-        options.sensitivityXSlider = Obj("X");
-        options.sensitivityYSlider = Obj("Y");
+        var options = Rig.Make("InGameOptions").AddComponent<inGameOptions>();
+        options.musicSlider = Rig.Make("Music");
+        options.sfxSlider = Rig.Make("SFX");
+        options.sensitivityXSlider = Rig.Make("X");
+        options.sensitivityYSlider = Rig.Make("Y");
         foreach (var s in new[] { options.musicSlider, options.sfxSlider, options.sensitivityXSlider, options.sensitivityYSlider }) s.AddComponent<Slider>();
-        options.invertmousetext = Obj("Invert");
+        options.invertmousetext = Rig.Make("Invert");
         options.invertmousetext.AddComponent<Text>();
         Engine.Step();
         Assert.Equal((0.4f, 0.6f, "off"), (options.musicSlider.GetComponent<Slider>().value, options.sensitivityXSlider.GetComponent<Slider>().value, options.invertmousetext.GetComponent<Text>().text));
@@ -172,11 +172,11 @@ public class OptionsTests : GameTest
     [Fact]
     public void FirstRunAsksForTheLanguageAndTheChoiceRelabelsTheTexts()
     {
-        var local = Obj("Localize").AddComponent<Localize>();
-        local.menu = Obj("Menu");
-        local.selectLang = Obj("SelectLanguage");
+        var local = Rig.Make("Localize").AddComponent<Localize>();
+        local.menu = Rig.Make("Menu");
+        local.selectLang = Rig.Make("SelectLanguage");
         local.selectLang.SetActive(false);
-        var label = Obj("Label").AddComponent<checkLocalize>();
+        var label = Rig.Make("Label").AddComponent<checkLocalize>();
         label.english = "Start";
         label.hebrew = "התחל";
         label.gameObject.AddComponent<Text>();
@@ -191,9 +191,9 @@ public class OptionsTests : GameTest
         Assert.True(local.menu.activeSelf && !local.selectLang.activeSelf);
         Assert.Equal("התחל", label.GetComponent<Text>().text);
 
-        var copy = Obj("Localize").AddComponent<Localize>();
-        copy.menu = Obj("Menu2");
-        copy.selectLang = Obj("SelectLanguage2");
+        var copy = Rig.Make("Localize").AddComponent<Localize>();
+        copy.menu = Rig.Make("Menu2");
+        copy.selectLang = Rig.Make("SelectLanguage2");
         Engine.Step();
         Assert.True(copy == null);
         Assert.True(local != null && local.CompareTag("Local"));
@@ -211,18 +211,18 @@ public class OptionsTests : GameTest
         PlayerPrefs.SetFloat("MusicVolume", 0.3f);
         PlayerPrefs.SetFloat("SFXVolume", 0.6f);
         QualitySettings.masterTextureLimit = 2;
-        Obj("Options").AddComponent<CheckOptions>();
-        var cam = Obj("Camera");
+        Rig.Make("Options").AddComponent<CheckOptions>();
+        var cam = Rig.Make("Camera");
         var profile = new PostProcessingProfile();
         cam.AddComponent<PostProcessingBehaviour>().profile = profile;
         cam.AddComponent<Camera>();
         cam.AddComponent<gameSettings>();
-        var music = Obj("Music").AddComponent<AudioSource>();
+        var music = Rig.Make("Music").AddComponent<AudioSource>();
         var bg = music.gameObject.AddComponent<BGMusic>();
         bg.over = AudioClip.Create("over", 44100, 1, 44100, false);
-        var follower = Obj("Follower").AddComponent<AudioSource>();
+        var follower = Rig.Make("Follower").AddComponent<AudioSource>();
         follower.gameObject.AddComponent<CheckMusicVolume>();
-        var click = Obj("Click").AddComponent<AudioSource>();
+        var click = Rig.Make("Click").AddComponent<AudioSource>();
         click.clip = AudioClip.Create("click", 4410, 1, 44100, false);
         Engine.Step();
 
@@ -242,7 +242,7 @@ public class OptionsTests : GameTest
     public void ShadowLightFollowsTheShadowSetting()
     {
         QualitySettings.shadows = ShadowQuality.Disable;
-        var aura = Obj("Aura").AddComponent<Light>();
+        var aura = Rig.Make("Aura").AddComponent<Light>();
         var check = aura.gameObject.AddComponent<CheckShadows>();
         Engine.Step();
         Assert.False(aura.enabled);
