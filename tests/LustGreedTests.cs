@@ -299,19 +299,13 @@ public class LustGreedTests : GameTest
         var anim = Rig.Anim(door);
         var sound = Rig.Sound(door);
         door.AddComponent<greeddoor>();
-        var other = rig.Hold(Rig.Make("DoorKey"));
-        Engine.Step();
-        Rig.Click(KeyCode.E);
+        var other = rig.UseHeld("DoorKey");
         Assert.False(anim.isPlaying);
         other.transform.SetParent(null);
-        var key = rig.Hold(Rig.Make("Key"));
-        Engine.Step();
-        Rig.Click(KeyCode.E);
+        var key = rig.UseHeld("Key");
         Assert.True(anim.isPlaying && sound.isPlaying && key == null);
         Engine.Run(1.1f);
-        rig.Hold(Rig.Make("Key"));
-        Engine.Step();
-        Rig.Click(KeyCode.E);
+        rig.UseHeld("Key");
         Assert.False(anim.isPlaying);
     }
 }

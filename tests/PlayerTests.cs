@@ -364,16 +364,12 @@ public class PlayerTests : GameTest
         var door = Rig.Box("Door", new Vector3(0, 0, 1));
         door.AddComponent<openDoorWithKey>();
         door.GetComponent<AudioSource>().clip = Rig.Clip("open");
-        var knife = rig.Hold(Rig.Make("Knife"));
-        Engine.Step();
-        Rig.Click(KeyCode.E);
+        var knife = rig.UseHeld("Knife");
         Engine.Run(1);
         Assert.Equal(0f, Quaternion.Angle(Quaternion.identity, door.transform.rotation));
 
         Object.Destroy(knife);
-        var key = rig.Hold(Rig.Make("DoorKey"));
-        Engine.Step();
-        Rig.Click(KeyCode.E);
+        var key = rig.UseHeld("DoorKey");
         Assert.True(key == null && door.GetComponent<AudioSource>().isPlaying);
         Engine.Run(1);
         Assert.Equal(0f, Quaternion.Angle(Quaternion.Euler(0, -100, 0), door.transform.rotation), 1);

@@ -342,14 +342,10 @@ public class PrologPrideWrathTests : GameTest
         var anim = Rig.Anim(lift);
         var sound = Rig.Sound(lift);
         lift.AddComponent<forklift>();
-        var other = rig.Hold(Rig.Make("Key"));
-        Engine.Step();
-        Rig.Click(KeyCode.E);
+        var other = rig.UseHeld("Key");
         Assert.False(anim.isPlaying);
         other.transform.SetParent(null);
-        var key = rig.Hold(Rig.Make("Steel_Key"));
-        Engine.Step();
-        Rig.Click(KeyCode.E);
+        var key = rig.UseHeld("Steel_Key");
         var input = rig.Player.GetComponent<SmartInputManager>();
         Assert.True(key == null && anim.isPlaying && sound.isPlaying);
         Assert.True(input.updateType == EUpdateType.OFF && !rig.Player.GetComponent<FirstPersonController>().enabled);

@@ -149,6 +149,15 @@ public sealed class Rig
         return Hold(item);
     }
 
+    /// <summary>Takes a bare item by that name in hand, lets a frame pass and presses E with it.</summary>
+    public GameObject UseHeld(string name)
+    {
+        var item = Hold(Make(name));
+        Engine.Step();
+        Click(KeyCode.E);
+        return item;
+    }
+
     /// <summary>Takes an item in hand, aims at the spot and clicks.</summary>
     public void PlaceOn(GameObject spot, string held)
     {

@@ -85,14 +85,10 @@ public class SlothGluttonyEnvyTests : GameTest
         light.light = Rig.Make("Flame");
         light.light.SetActive(false);
         light.canLight = true;
-        var match = rig.Hold(Rig.Make("Match"));
-        Engine.Step();
-        Rig.Click(KeyCode.E);
+        var match = rig.UseHeld("Match");
         Assert.False(anim.isPlaying);
         match.transform.SetParent(null);
-        rig.Hold(Rig.Make("Lighter"));
-        Engine.Step();
-        Rig.Click(KeyCode.E);
+        rig.UseHeld("Lighter");
         Assert.True(anim.isPlaying);
         Engine.Run(6.9f);
         Assert.False(light.light.activeSelf);
@@ -116,9 +112,7 @@ public class SlothGluttonyEnvyTests : GameTest
         foreach (var f in box.fuses) f.GetComponent<MeshRenderer>().enabled = false;
         Engine.Step();
         rig.Aim(box.fuses[0].transform.position);
-        rig.Hold(Rig.Make("Wire"));
-        Engine.Step();
-        Rig.Click(KeyCode.E);
+        rig.UseHeld("Wire");
         Assert.False(box.fuses[0].GetComponent<MeshRenderer>().enabled);
         rig.Hand_.transform.GetChild(0).SetParent(null);
 
