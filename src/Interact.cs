@@ -295,11 +295,9 @@ public class Interact : MonoBehaviour
             }
             }
         
-        // Uses the shared hit field, which may have changed during the wait if the player looked
-        // elsewhere.
-        for (int i = 0; i < hit.transform.childCount; i++)
+        for (int i = 0; i < lockedgate.transform.childCount; i++)
         {
-            GameObject child = hit.transform.GetChild(i).gameObject;
+            GameObject child = lockedgate.transform.GetChild(i).gameObject;
             // Children named "CCA" become physics pieces that fall; all others are simply shown.
             if (child.name=="CCA")
             {

@@ -249,7 +249,9 @@ public class PrologPrideWrathTests : GameTest
 
         Rig.Click(KeyCode.E);
         Assert.True(swing.isPlaying);
-        Engine.Run(0.65f);
+        Engine.Run(0.2f);
+        rig.Player.transform.rotation = Quaternion.Euler(0, 180, 0); // turns away to open space during the swing
+        Engine.Run(0.45f);
         Assert.True(gateSound.isPlaying && bars.activeSelf && gate.name == "OpenedGate");
         Assert.True(!piece.GetComponent<Rigidbody>().isKinematic && piece.GetComponent<detactGround>().startChecking);
         Engine.Step();
