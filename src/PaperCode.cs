@@ -84,6 +84,10 @@ public class PaperCode : MonoBehaviour
                         ExamineObjectInfoGUI.GetComponent<ES_UIFade>().FadeOut();
                     }
                 }
+                else
+                {
+                    ExamineObjectInfoGUI.GetComponent<ES_UIFade>().FadeOut();
+                }
             }
         }
         else

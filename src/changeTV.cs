@@ -71,6 +71,10 @@ public class changeTV : MonoBehaviour
                                 remoteControls.GetComponent<ES_UIFade>().FadeOut();
                             }
                         }
+                        else
+                        {
+                            remoteControls.GetComponent<ES_UIFade>().FadeOut();
+                        }
                     }
                 }
                 else
@@ -144,9 +148,11 @@ public class changeTV : MonoBehaviour
                     }
                 }
                 // newLoop is cleared right after starting, so the coroutine is not started again
-                // each frame.
+                // each frame; a loop still finishing its step from before the switch-off is
+                // stopped first, so only one slideshow runs.
                 if (working == true && newLoop == true)
                 {
+                    StopAllCoroutines();
                     StartCoroutine(Example());
                     newLoop = false;
                 }

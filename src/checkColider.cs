@@ -27,9 +27,9 @@ public class checkColider : MonoBehaviour
 
 	void OnDisable()
 	{
-		// Checks the current scene rather than the stored index, so the prompt is only looked up
-		// in Start when index 1 was active there.
-		if (UnityEngine.SceneManagement.SceneManager.GetActiveScene().buildIndex == 0)
+		// Hides the prompt once the menu is active; only a component started in index 1 looked it
+		// up.
+		if (UnityEngine.SceneManagement.SceneManager.GetActiveScene().buildIndex == 0 && buildindex == 1)
 		{
 			ExamineObjectInfoGUI.SetActive(false);
 		}

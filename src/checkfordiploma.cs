@@ -55,13 +55,14 @@ public class checkfordiploma : MonoBehaviour
                         anim = true;
                         camoldpos = Camera.main.transform.position;
                         camoldrot = Camera.main.transform.rotation;
+                        StartCoroutine(eat());
                     }
                 }
             }
         }
         else
         {
-            // Until eat sets waiting, a new eat coroutine starts every frame of that second.
+            // Until eat sets waiting, the camera eases toward the cutscene camera.
             if (!waiting)
             {
                 eatratcam.SetActive(true);
@@ -69,7 +70,6 @@ public class checkfordiploma : MonoBehaviour
             Camera.main.transform.rotation = Quaternion.Lerp(Camera.main.transform.rotation, eatratcam.transform.rotation, Time.deltaTime * 5);
             player.GetComponent<SmartFPController.FirstPersonController>().enabled = false;
             player.GetComponent<SmartFPController.SmartInputManager>().enabled = false;
-            StartCoroutine(eat());
 
             }
 
@@ -111,8 +111,8 @@ public class checkfordiploma : MonoBehaviour
         // Camera.main must point to the player camera again before it is moved back to the saved
         // pose.
         player.SetActive(true);
-        Camera.main.transform.position = Vector3.Lerp(Camera.main.transform.position, camoldpos, Time.deltaTime * 5);
-        Camera.main.transform.rotation = Quaternion.Lerp(Camera.main.transform.rotation, camoldrot, Time.deltaTime * 5);
+        Camera.main.transform.position = Vector3.Lerp(Camera.main.transform.position, camoldpos, 1);
+        Camera.main.transform.rotation = Quaternion.Lerp(Camera.main.transform.rotation, camoldrot, 1);
         yield return new WaitForSeconds(1);
         eatratcam.SetActive(false);
 

@@ -57,6 +57,10 @@ public class courtianfall : MonoBehaviour
                 }
             
             }
+            else
+            {
+                ExamineObjectInfoGUI.GetComponent<ES_UIFade>().FadeOut();
+            }
         }
 
     }

@@ -59,6 +59,10 @@ public class darts : MonoBehaviour
                         ExamineObjectInfoGUI.GetComponent<ES_UIFade>().FadeOut();
                     }
                 }
+                else
+                {
+                    ExamineObjectInfoGUI.GetComponent<ES_UIFade>().FadeOut();
+                }
             }
         }
         else

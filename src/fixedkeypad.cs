@@ -115,6 +115,10 @@ public class fixedkeypad : MonoBehaviour {
                         }
                         
                     }
+                    else
+                    {
+                        exam.GetComponent<ES_UIFade>().FadeOut();
+                    }
                 }
                 else
                 {
@@ -170,10 +174,9 @@ public class fixedkeypad : MonoBehaviour {
     /// </summary>
     IEnumerator gobackem()
     {
-        // With a factor of zero, Lerp returns the current pose, so these lines leave the camera as
-        // it is.
-        Camera.main.transform.position = Vector3.Lerp(Camera.main.transform.position, oldcamoldpos, Time.deltaTime * 0);
-        Camera.main.transform.rotation = Quaternion.Lerp(Camera.main.transform.rotation, oldcamoldrot, Time.deltaTime * 0);
+        // With a factor of one, Lerp returns the saved pose, so the camera is put back where it was.
+        Camera.main.transform.position = Vector3.Lerp(Camera.main.transform.position, oldcamoldpos, 1);
+        Camera.main.transform.rotation = Quaternion.Lerp(Camera.main.transform.rotation, oldcamoldrot, 1);
 
         // Only restores input if looking had disabled it, so the cursor is not blocked twice.
         if (!player.GetComponent<SmartInputManager>().enabled)

@@ -101,6 +101,10 @@ public class greedsafe : MonoBehaviour
                                 exam.GetComponent<ES_UIFade>().FadeOut();
                             }
                         }
+                        else
+                        {
+                            exam.GetComponent<ES_UIFade>().FadeOut();
+                        }
                     }
                 }
             }
@@ -151,8 +155,7 @@ public class greedsafe : MonoBehaviour
         }
         else
         {
-            // A new coroutine starts every frame until one resets goback after 0.4 seconds, so
-            // several run together.
+            // gobackem clears goback as it starts, so one return trip runs.
             StartCoroutine(gobackem());
         }
     }
@@ -162,11 +165,12 @@ public class greedsafe : MonoBehaviour
         if (Camera.main != null)
         {
             
-            Camera.main.transform.position = Vector3.Lerp(Camera.main.transform.position, oldcamoldpos, Time.deltaTime * 5);
-            Camera.main.transform.rotation = Quaternion.Lerp(Camera.main.transform.rotation, oldcamoldrot, Time.deltaTime * 5);
+            Camera.main.transform.position = Vector3.Lerp(Camera.main.transform.position, oldcamoldpos, 1);
+            Camera.main.transform.rotation = Quaternion.Lerp(Camera.main.transform.rotation, oldcamoldrot, 1);
+            anim = false;
+            goback = false;
             
-            // The camera only steps once toward its old pose before this wait; control returns
-            // afterwards.
+            // The camera is back on its old pose before this wait; control returns afterwards.
             yield return new WaitForSeconds(.4f);
 
             // The enabled check keeps the input manager from being re-enabled and the cursor
@@ -177,9 +181,6 @@ public class greedsafe : MonoBehaviour
                 player.GetComponent<SmartInputManager>().enabled = true;
                 player.GetComponent<SmartInputManager>().BlockCursor();
             }
-            
-            anim = false;
-            goback = false;
 
             if (solved == true)
             {

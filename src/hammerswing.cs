@@ -41,6 +41,10 @@ public class hammerswing : MonoBehaviour
                     ExamineObjectInfoGUI.GetComponent<ES_UIFade>().FadeOut();
                 }
             }
+            else
+            {
+                ExamineObjectInfoGUI.GetComponent<ES_UIFade>().FadeOut();
+            }
             // Right-click stops a swing in progress and snaps the hammer back to the hand.
             if (Input.GetKeyDown(KeyCode.Mouse1) && this.GetComponent<Animation>().isPlaying)
             {

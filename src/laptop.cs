@@ -177,10 +177,9 @@ public class laptop : MonoBehaviour
                                 {
                                     if (Input.GetKeyDown(vKey))
                                     {
-                                        // The check tests only the first character of the bool
-                                        // text, which is always a letter; in practice any key
-                                        // producing exactly one character this frame is accepted.
-                                        if (char.IsLetter(Input.GetKeyDown(vKey).ToString()[0]) && Input.inputString.Length == 1)
+                                        // Only a single letter typed this frame is accepted, and
+                                        // only once however many keys went down.
+                                        if (Input.inputString.Length == 1 && char.IsLetter(Input.inputString[0]))
                                         {
                                             // text starts null, and null concatenated with a
                                             // string yields that string, so the first letter still
@@ -188,6 +187,7 @@ public class laptop : MonoBehaviour
                                             text = text + Input.inputString;
                                             codetextint++;
                                             blank.gameObject.GetComponent<SpriteRenderer>().sprite = codetext[codetextint];
+                                            break;
                                         }
                                     }
                                 }
@@ -230,13 +230,14 @@ public class laptop : MonoBehaviour
                                 {
                                     if (Input.GetKeyDown(vKey))
                                     {
-                                        if (char.IsLetter(Input.GetKeyDown(vKey).ToString()[0]) && Input.inputString.Length == 1)
+                                        if (Input.inputString.Length == 1 && char.IsLetter(Input.inputString[0]))
                                         {
                                             // puzzleinput also starts null; concatenation
                                             // tolerates that.
                                             puzzleinput = puzzleinput + Input.inputString;
                                             puzzletextint++;
                                             chatol.gameObject.GetComponent<SpriteRenderer>().sprite = puzzletext[puzzletextint];
+                                            break;
                                         }
                                     }
                                 }

@@ -90,14 +90,15 @@ public class lastkeypad : MonoBehaviour
     }
 
     /// <summary>
-    /// After done is set, a gameover coroutine starts on every frame; each waits 3.5 seconds and
-    /// reapplies the same end pose.
+    /// Once done is set, the gameover coroutine starts once and the keypad stops updating; it waits
+    /// 3.5 seconds and applies the end pose.
     /// </summary>
     void Update()
     {
         if (done == true)
         {
             StartCoroutine(gameover());
+            enabled = false;
         } else
         {
 
@@ -139,6 +140,10 @@ public class lastkeypad : MonoBehaviour
                                 {
                                     exam.GetComponent<ES_UIFade>().FadeOut();
                                 }
+                            }
+                            else
+                            {
+                                exam.GetComponent<ES_UIFade>().FadeOut();
                             }
                         }
                         else
@@ -200,12 +205,15 @@ public class lastkeypad : MonoBehaviour
     }
 
     /// <summary>
-    /// Eases the camera back for 0.4 seconds, then restores movement and re-locks the cursor.
+    /// Puts the camera back and clears goback at once, so it starts only once; after 0.4 seconds
+    /// it restores movement and re-locks the cursor.
     /// </summary>
     IEnumerator gobackem()
     {
-            Camera.main.transform.position = Vector3.Lerp(Camera.main.transform.position, oldcamoldpos, Time.deltaTime * 5);
-            Camera.main.transform.rotation = Quaternion.Lerp(Camera.main.transform.rotation, oldcamoldrot, Time.deltaTime * 5);
+            Camera.main.transform.position = Vector3.Lerp(Camera.main.transform.position, oldcamoldpos, 1);
+            Camera.main.transform.rotation = Quaternion.Lerp(Camera.main.transform.rotation, oldcamoldrot, 1);
+            looking = false;
+            goback = false;
             yield return new WaitForSeconds(0.4f);
         if (!player.GetComponent<SmartFPController.SmartInputManager>().enabled)
         {
@@ -213,8 +221,6 @@ public class lastkeypad : MonoBehaviour
             player.GetComponent<SmartFPController.SmartInputManager>().enabled = true;
             player.GetComponent<SmartFPController.SmartInputManager>().BlockCursor();
         }
-            looking = false;
-            goback = false;
         hand.SetActive(true);
         // touched is cleared twice and the hand toggled off and on, so trigger callbacks start
         // afresh after the camera returns.

@@ -71,6 +71,10 @@ public class openDoorWithKey : MonoBehaviour
 						exam.GetComponent<ES_UIFade>().FadeOut();
 					}
 				}
+				else
+				{
+					exam.GetComponent<ES_UIFade>().FadeOut();
+				}
 			}
 		}
 		else

@@ -59,6 +59,10 @@ public class openchest : MonoBehaviour
 				}
 				
 			}
+			else
+			{
+				exam.GetComponent<ES_UIFade>().FadeOut();
+			}
 
 			if (ExamineObjectInfoGUI.GetComponent<CanvasGroup>().alpha != 0)
 			{

@@ -60,7 +60,7 @@ public class suitcase : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // goback means the return trip is running; while it is set, Update does nothing but start
+        // goback means the return trip is asked for; while it is set, Update does nothing but start
         // gobackem.
         if (!goback)
         {
@@ -116,6 +116,10 @@ public class suitcase : MonoBehaviour
                         {
                             exam.GetComponent<ES_UIFade>().FadeOut();
                         }
+                    }
+                    else
+                    {
+                        exam.GetComponent<ES_UIFade>().FadeOut();
                     }
                 }
             }
@@ -219,22 +223,22 @@ public class suitcase : MonoBehaviour
         }
         else
         {
-            // StartCoroutine is called on every frame while goback is true, so several gobackem
-            // coroutines run at once until the first one clears goback after one second. Each lerp
-            // step inside runs only once per coroutine.
+            // gobackem clears goback as it starts, so one return trip runs.
             StartCoroutine(gobackem());
 
         }
     }
 
     /// <summary>
-    /// Return trip. It moves the camera partway toward the saved pose, waits one second, then gives
-    /// control back to the player.
+    /// Return trip. It puts the camera back on the saved pose and ends the close-up, waits one
+    /// second, then gives control back to the player.
     /// </summary>
     IEnumerator gobackem()
     {
-        Camera.main.transform.position = Vector3.Lerp(Camera.main.transform.position, oldcamoldpos, Time.deltaTime * 5);
-        Camera.main.transform.rotation = Quaternion.Lerp(Camera.main.transform.rotation, oldcamoldrot, Time.deltaTime * 5);
+        Camera.main.transform.position = Vector3.Lerp(Camera.main.transform.position, oldcamoldpos, 1);
+        Camera.main.transform.rotation = Quaternion.Lerp(Camera.main.transform.rotation, oldcamoldrot, 1);
+        anim = false;
+        goback = false;
 
         yield return new WaitForSeconds(1f);
 
@@ -246,8 +250,6 @@ public class suitcase : MonoBehaviour
             player.GetComponent<SmartInputManager>().enabled = true;
             player.GetComponent<SmartInputManager>().BlockCursor();
         }
-        anim = false;
-        goback = false;
         // Unsolved, the case can be opened again. Solved, the case animation plays instead and the
         // click target stays hidden.
         if (!solved)

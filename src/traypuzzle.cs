@@ -63,6 +63,7 @@ public class traypuzzle : MonoBehaviour
             }
             if (trysolve == true)
             {
+                solved = true;
 
                 lights.SetActive(true);
                 notsolvedlight.SetActive(false);

@@ -149,6 +149,8 @@ namespace UnityEngine
             return c;
         }
 
+        public void StopAllCoroutines() => Engine.routines.Where(r => r.owner == this).ToList().ForEach(r => r.done = true);
+
         public void Invoke(string methodName, float time) =>
             Engine.invokes.Add(new Engine.PendingInvoke { owner = this, method = methodName, due = Engine.clock + time, frame = Engine.frame });
     }

@@ -187,6 +187,7 @@ public class LustGreedTests : GameTest
         var safe = door.AddComponent<greedsafe>();
         safe.safebox = safebox;
         safe.suitcasecam = Rig.Make("CloseUp");
+        safe.suitcasecam.transform.position = new Vector3(0, 0, 0.3f);
         safe.gobackcontrols = Rig.Make("GoBack");
         var spinners = Enumerable.Range(1, 4).Select(i => Rig.Box("SpinnerCode" + i, new Vector3(-0.45f + 0.3f * (i - 1), 0, 0.7f), size: 0.1f)).ToArray();
         void Spin(int spinner, int times)
@@ -194,6 +195,12 @@ public class LustGreedTests : GameTest
             Rig.MouseAt(spinners[spinner - 1].transform.position);
             for (int i = 0; i < times; i++) Rig.Click();
         }
+        Engine.Run(0.5f);
+        Assert.True(Rig.Alpha("laptopControls") > 0);
+        rig.Player.transform.rotation = Quaternion.Euler(0, 180, 0); // turns to open space
+        Engine.Run(1);
+        Assert.Equal(0f, Rig.Alpha("laptopControls"));
+        rig.Player.transform.rotation = Quaternion.identity;
         Engine.Step();
         Rig.Click();
         Engine.Step();
@@ -201,6 +208,7 @@ public class LustGreedTests : GameTest
         Rig.Click(KeyCode.Mouse1);
         Engine.Run(1.5f);
         Assert.True(rig.Player.GetComponent<SmartInputManager>().enabled && Cursor.lockState == CursorLockMode.Locked && !anim.isPlaying);
+        Assert.Equal(Vector3.zero, rig.Camera.transform.position);
 
         Rig.MouseAt(new Vector3(0, 0, 1));
         Rig.Click();
@@ -217,6 +225,8 @@ public class LustGreedTests : GameTest
         Assert.True(safe.solved && !door.GetComponent<BoxCollider>().enabled && !safebox.GetComponent<BoxCollider>().enabled);
         Engine.Run(0.5f);
         Assert.True(anim.isPlaying && rig.Player.GetComponent<FirstPersonController>().enabled);
+        Engine.Run(1); // the safe opens once
+        Assert.False(anim.isPlaying);
     }
 
     [Fact]
@@ -234,7 +244,7 @@ public class LustGreedTests : GameTest
         treasure.keypad = pad.gameObject;
         pad.DisplayText = Rig.Make("Display").AddComponent<Text>();
         pad.padcam = Rig.Make("PadCam");
-        pad.padcam.transform.position = new Vector3(0, 0, 5);
+        pad.padcam.transform.position = new Vector3(0, 0, 5.5f);
         pad.gobackcontrols = Rig.Make("GoBack");
         pad.door1 = Rig.Make("Door");
         Rig.Anim(pad.door1);
@@ -269,6 +279,11 @@ public class LustGreedTests : GameTest
         PressE(rig, pad.gameObject);
         Engine.Step();
         Assert.False(rig.Player.GetComponent<SmartInputManager>().enabled);
+        Rig.Click(KeyCode.Mouse1);
+        Engine.Run(0.5f);
+        Assert.True(rig.Player.GetComponent<SmartInputManager>().enabled && rig.Camera.transform.position == new Vector3(0, 0, 5));
+        PressE(rig, pad.gameObject);
+        Engine.Step();
         foreach (var b in buttons) b.SetActive(true);
         void Enter(string sequence)
         {
@@ -289,6 +304,9 @@ public class LustGreedTests : GameTest
         Assert.True(rig.Player.activeSelf);
         Assert.Equal(new Vector3(7, 0, 7), rig.Player.transform.position);
         Assert.Equal(0f, Quaternion.Angle(Quaternion.Euler(0, 45, 0), rig.Camera.transform.rotation), 1);
+        rig.Player.transform.position = Vector3.zero; // the player walks on from the end pose
+        Engine.Step();
+        Assert.Equal(Vector3.zero, rig.Player.transform.position);
     }
 
     [Fact]

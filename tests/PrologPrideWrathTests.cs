@@ -34,6 +34,11 @@ public class PrologPrideWrathTests : GameTest
         Assert.True(rope != null);
         Engine.Run(0.2f);
         Assert.True(rope == null);
+
+        LoadLevel(0);
+        var menuCheck = Rig.Make("MenuPlayer").AddComponent<checkColider>();
+        Engine.Step();
+        menuCheck.enabled = false; // started in the menu, it holds no prompt to hide
     }
 
     [Fact]
@@ -252,6 +257,7 @@ public class PrologPrideWrathTests : GameTest
         Engine.Run(0.2f);
         rig.Player.transform.rotation = Quaternion.Euler(0, 180, 0); // turns away to open space during the swing
         Engine.Run(0.45f);
+        Assert.Equal(0f, Rig.Alpha("hammerControls"));
         Assert.True(gateSound.isPlaying && bars.activeSelf && gate.name == "OpenedGate");
         Assert.True(!piece.GetComponent<Rigidbody>().isKinematic && piece.GetComponent<detactGround>().startChecking);
         Engine.Step();

@@ -148,6 +148,16 @@ public class SlothGluttonyEnvyTests : GameTest
         Engine.Run(6);
         Assert.Same(tv.channel1[0], screen.material.mainTexture);
         Assert.True(tv.noise.activeSelf);
+
+        Rig.Click(KeyCode.E);
+        Engine.Run(1.5f);
+        Rig.Click(KeyCode.E); // off during a step and on again before it ends: one slideshow runs on
+        Engine.Run(0.5f);
+        Rig.Click(KeyCode.E);
+        Engine.Run(1.5f);
+        int shown = tv.curtex;
+        Engine.Run(2);
+        Assert.Equal(shown, tv.curtex);
     }
 
     [Fact]
@@ -294,6 +304,7 @@ public class SlothGluttonyEnvyTests : GameTest
         rat.doorHinge = Rig.Make("Hinge").transform;
         var doorSound = Rig.Sound(rat.doorHinge.gameObject);
         rat.eatratcam = Rig.Make("eatratcam");
+        rat.eatratcam.transform.position = new Vector3(0, 0.5f, 0.5f);
         rat.eatratcam.AddComponent<Camera>().enabled = false;
         rat.eatratcam.AddComponent<AudioListener>().enabled = false;
         Rig.Sound(rat.eatratcam);
@@ -310,8 +321,11 @@ public class SlothGluttonyEnvyTests : GameTest
         Rig.Click(KeyCode.E);
         Engine.Run(1.5f);
         Assert.True(!rig.Player.activeSelf && rat.eatratcam.activeSelf && eat.isPlaying);
-        Engine.Run(9);
+        Engine.Run(3);
+        Assert.False(eat.isPlaying); // the cutscene plays once
+        Engine.Run(6);
         Assert.True(rig.Player.activeSelf && !rat.eatratcam.activeSelf);
+        Assert.Equal(Vector3.zero, rig.Camera.transform.position);
         Assert.True(rig.Player.GetComponent<FirstPersonController>().enabled && rig.Player.GetComponent<SmartInputManager>().enabled);
         Assert.True(doorSound.isPlaying);
         Assert.Equal(0f, Quaternion.Angle(Quaternion.Euler(0, -90, 0), rat.doorHinge.rotation), 1);
@@ -408,6 +422,7 @@ public class SlothGluttonyEnvyTests : GameTest
         var anim = Rig.Anim(suitcase.gameObject);
         suitcase.suitcasecube = cube;
         suitcase.suitcasecam = Rig.Make("SuitcaseCam");
+        suitcase.suitcasecam.transform.position = new Vector3(0, 0, 0.3f);
         var spinners = Enumerable.Range(1, 4).Select(i => Rig.Box("SpinnerCode" + i, new Vector3(-0.45f + 0.3f * (i - 1), 0, 1.2f), size: 0.1f)).ToArray();
         suitcase.SpinnerCode4 = 9;
         Engine.Step();
@@ -425,10 +440,12 @@ public class SlothGluttonyEnvyTests : GameTest
         Rig.Click(KeyCode.Mouse1);
         Engine.Run(1.1f);
         Assert.True(cube.activeSelf && rig.Player.GetComponent<FirstPersonController>().enabled && !anim.isPlaying);
-        Engine.Run(1.5f); // the return trips started on each frame of the first second end too
+        Assert.Equal(Vector3.zero, rig.Camera.transform.position);
 
         Rig.MouseAt(new Vector3(0, 0, 1));
         Rig.Click();
+        Engine.Run(1); // reopened at once, the close-up holds
+        Assert.True(!cube.activeSelf && !rig.Player.GetComponent<FirstPersonController>().enabled);
         Spin(1, 7);
         Spin(2, 1);
         Spin(3, 6);
@@ -447,6 +464,7 @@ public class SlothGluttonyEnvyTests : GameTest
         pad.working = true;
         pad.DisplayText = Rig.Make("Display").AddComponent<Text>();
         pad.padcam = Rig.Make("PadCam");
+        pad.padcam.transform.position = new Vector3(0, 0, 0.5f);
         pad.gobackcontrols = Rig.Make("GoBack");
         pad.door1 = Rig.Make("Door");
         Rig.Anim(pad.door1);
@@ -482,5 +500,6 @@ public class SlothGluttonyEnvyTests : GameTest
         Engine.Step();
         Assert.True(pad.door1.GetComponent<Animation>().isPlaying && doorSound.isPlaying);
         Assert.True(rig.Player.GetComponent<SmartInputManager>().enabled && Cursor.lockState == CursorLockMode.Locked);
+        Assert.Equal(Vector3.zero, rig.Camera.transform.position);
     }
 }
