@@ -31,11 +31,11 @@ public class CheckOptions : MonoBehaviour
             QualitySettings.shadowDistance = 500f;
         }
         //Vsync Option
-        if (QualitySettings.vSyncCount == 0)
+        if (PlayerPrefs.GetInt("vSync") == 0)
         {
             QualitySettings.vSyncCount = 0;
         }
-        else if (QualitySettings.vSyncCount == 1)
+        else if (PlayerPrefs.GetInt("vSync") == 1)
         {
             QualitySettings.vSyncCount = 1;
         }

@@ -9,13 +9,13 @@ using SmartFPController;
 public class OptionsMenuNew : MonoBehaviour {
 
     public GameObject fullscreentext,shadowofftext, shadowofftextLINE, shadowlowtext,shadowlowtextLINE, shadowhightext, shadowhightextLINE, invertmouseXtext, invertmouseYtext, vsynctext,
-        motionblurtext, ambientocclusiontext, texturelowtext, texturemedtext, texturehightext, aaofftext, aa2xtext, aa4xtext, aa8xtext, bloomtext, musicSlider, sfxSlider, voiceSlider, sensitivitySlider, subtitlestext;
+        motionblurtext, ambientocclusiontext, texturelowtext, texturemedtext, texturehightext, aaofftext, aa2xtext, aa4xtext, aa8xtext, bloomtext, musicSlider, sfxSlider, voiceSlider, sensitivitySlider, subtitlestext, fovSlider;
 
 
 
     /// <summary>
-    /// These are cached slider values. The volume handlers read their slider into the cache, then
-    /// save it to PlayerPrefs.
+    /// These are cached slider values. The volume and FOV handlers read their slider into the
+    /// cache, then save it to PlayerPrefs.
     /// </summary>
     private float sliderValue = 0.3f, sliderValueSFX = 0.5f, sliderValueVoulme = 0.5f, sliderValueFOV = 0.5f;
     private float sliderFOV = 60f;
@@ -585,6 +585,7 @@ public class OptionsMenuNew : MonoBehaviour {
 
     public void FOVSlider()
     {
+        sliderValueFOV = fovSlider.GetComponent<Slider>().value;
         PlayerPrefs.SetFloat("ValueFOV", sliderValueFOV);
 
     }
@@ -644,7 +645,7 @@ public class OptionsMenuNew : MonoBehaviour {
         QualitySettings.shadowResolution = ShadowResolution.High;
         QualitySettings.shadows = ShadowQuality.All;
         QualitySettings.shadowCascades = 4;
-        QualitySettings.shadowDistance = 100;
+        QualitySettings.shadowDistance = 150;
         shadowofftext.GetComponent<Text>().text = off.ToString();
         shadowlowtext.GetComponent<Text>().text = low.ToString();
         shadowhightext.GetComponent<Text>().text = high.ToString() + "*";

@@ -20,7 +20,7 @@ public class gameSettings : MonoBehaviour
         if (PlayerPrefs.GetInt("Bloom") == 0) pp.bloom.enabled = true;
         else if(PlayerPrefs.GetInt("Bloom") == 1) pp.bloom.enabled = false;
 
-        // An unset FOV key reads 0, giving a field of view of 0.
-        GetComponent<Camera>().fieldOfView = PlayerPrefs.GetFloat("ValueFOV");
+        // An unset FOV key reads as 60, the default the options menu writes.
+        GetComponent<Camera>().fieldOfView = PlayerPrefs.GetFloat("ValueFOV", 60f);
     }
 }

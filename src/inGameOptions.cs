@@ -48,7 +48,7 @@ public class inGameOptions : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // Values are copied every frame so the slider callbacks save the latest value.
+        // Values are copied every frame; the slider callbacks read their slider again before saving.
         sliderValue = musicSlider.GetComponent<Slider>().value;
         sliderValueSFX = sfxSlider.GetComponent<Slider>().value;
         sliderValueXSensitivity = sensitivityXSlider.GetComponent<Slider>().value;
@@ -57,21 +57,25 @@ public class inGameOptions : MonoBehaviour
 
     public void MusicSlider()
     {
+        sliderValue = musicSlider.GetComponent<Slider>().value;
         PlayerPrefs.SetFloat("MusicVolume", sliderValue);
     }
 
     public void SFXSlider()
     {
+        sliderValueSFX = sfxSlider.GetComponent<Slider>().value;
         PlayerPrefs.SetFloat("SFXVolume", sliderValueSFX);
     }
 
     public void SensitivityXSlider()
     {
+        sliderValueXSensitivity = sensitivityXSlider.GetComponent<Slider>().value;
         PlayerPrefs.SetFloat("XSensitivity", sliderValueXSensitivity);
     }
 
     public void SensitivityYSlider()
     {
+        sliderValueYSensitivity = sensitivityYSlider.GetComponent<Slider>().value;
         PlayerPrefs.SetFloat("YSensitivity", sliderValueYSensitivity);
     }
 

@@ -103,7 +103,7 @@ public class OptionsTests : GameTest
     }
 
     [Fact]
-    public void VolumeSlidersSaveTheValueTheyWereMovedTo()
+    public void SlidersSaveTheValueTheyWereMovedTo()
     {
         var menu = OptionsMenu();
         Engine.Step();
@@ -114,7 +114,10 @@ public class OptionsTests : GameTest
         menu.MusicSlider();
         menu.voiceSlider.GetComponent<Slider>().value = 0.3f;
         menu.VoiceSlider();
-        Assert.Equal(new[] { 0.9f, 0.7f, 0.3f }, new[] { "SFXVolume", "MusicVolume", "VoiceVolume" }.Select(k => PlayerPrefs.GetFloat(k)));
+        menu.fovSlider.GetComponent<Slider>().maxValue = 120;
+        menu.fovSlider.GetComponent<Slider>().value = 75;
+        menu.FOVSlider();
+        Assert.Equal(new[] { 0.9f, 0.7f, 0.3f, 75f }, new[] { "SFXVolume", "MusicVolume", "VoiceVolume", "ValueFOV" }.Select(k => PlayerPrefs.GetFloat(k)));
     }
 
     [Fact]
@@ -141,7 +144,7 @@ public class OptionsTests : GameTest
     }
 
     [Fact]
-    public void InGameOptionsShowTheSavedValuesAndSaveMovesOnTheNextFrame()
+    public void InGameOptionsShowTheSavedValuesAndSaveTheMovedSliders()
     {
         PlayerPrefs.SetFloat("MusicVolume", 0.4f);
         PlayerPrefs.SetFloat("XSensitivity", 0.6f);
@@ -158,7 +161,6 @@ public class OptionsTests : GameTest
 
         options.sfxSlider.GetComponent<Slider>().value = 0.7f;
         options.sensitivityYSlider.GetComponent<Slider>().value = 0.2f;
-        Engine.Step();
         options.SFXSlider();
         options.SensitivityYSlider();
         Assert.Equal((0.7f, 0.2f), (PlayerPrefs.GetFloat("SFXVolume"), PlayerPrefs.GetFloat("YSensitivity")));
@@ -236,6 +238,14 @@ public class OptionsTests : GameTest
         Assert.True(music.clip == bg.over && music.isPlaying && music.volume == 0.8f);
         click.gameObject.AddComponent<Playsound>().Clicky();
         Assert.True(click.isPlaying && click.volume == 0.6f);
+
+        PlayerPrefs.DeleteAll(); // first launch: no field of view saved yet
+        var first = Rig.Make("FirstCamera");
+        first.AddComponent<PostProcessingBehaviour>().profile = profile;
+        first.AddComponent<Camera>();
+        first.AddComponent<gameSettings>();
+        Engine.Step();
+        Assert.Equal(60f, first.GetComponent<Camera>().fieldOfView);
     }
 
     [Fact]
