@@ -44,22 +44,22 @@ public class ES_ExamineRotation : MonoBehaviour
             // grandparent instead of leaving it.
             if (target.name == "Cube")
             {
-                target.transform.parent.parent.localRotation = new Quaternion(0, 0, 0, 0);
+                target.transform.parent.parent.localRotation = Quaternion.identity;
                 rooty = Mathf.Clamp(rooty, -360, 360);
             }
             else if (target.name== "envypicture")
             {
-                target.transform.parent.parent.localRotation = new Quaternion(0, 0, 0, 0);
+                target.transform.parent.parent.localRotation = Quaternion.identity;
                 rooty = Mathf.Clamp(rooty, -360, 360);
             }
             else if (target.name.Contains("Card"))
             {
-                target.transform.parent.parent.localRotation = new Quaternion(0, 0, 0, 0);
+                target.transform.parent.parent.localRotation = Quaternion.identity;
                 rooty = Mathf.Clamp(rooty, -360, 360);
             }
             else if (target.name.Contains("VHStape"))
             {
-                target.transform.parent.parent.localRotation = new Quaternion(0, 0, 0, 0);
+                target.transform.parent.parent.localRotation = Quaternion.identity;
                 rooty = Mathf.Clamp(rooty, -360, 360);
             }
             else
@@ -72,25 +72,25 @@ public class ES_ExamineRotation : MonoBehaviour
             // Both Book branches do the same work; the scene name only selects between them.
             if (target.name.Contains("Book") && SceneManager.GetActiveScene().name == "pride")
             {
-                target.transform.parent.localRotation = new Quaternion(0, 0, 0, 0);
+                target.transform.parent.localRotation = Quaternion.identity;
                 rooty = Mathf.Clamp(rooty, -360, 360);
             }
             else
             {
-                target.transform.parent.localRotation = new Quaternion(0, 0, 0, 0);
+                target.transform.parent.localRotation = Quaternion.identity;
                 rooty = Mathf.Clamp(rooty, -360, 360);
             }
         }
         else if (anotherupside)
         {
 
-            target.transform.parent.localRotation = new Quaternion(0, 0, 0, 0);
+            target.transform.parent.localRotation = Quaternion.identity;
             rooty = Mathf.Clamp(rooty, -360, 360);
         }
         else
         {
 
-            target.transform.parent.localRotation = new Quaternion(0, 0, 0, 0);
+            target.transform.parent.localRotation = Quaternion.identity;
             rooty = Mathf.Clamp(rooty, -360, 360);
         }
     }

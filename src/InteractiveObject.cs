@@ -62,7 +62,7 @@ public class InteractiveObject : MonoBehaviour
             isOpen = !isOpen;
 
 
-            if (movementType == MovementType.Slide)
+            if (aSource && movementType == MovementType.Slide)
             {
                 // Doubling the stored setting means a setting of 0.5 already reaches full volume;
                 // AudioSource clamps anything above 1.
@@ -74,7 +74,7 @@ public class InteractiveObject : MonoBehaviour
                 GetComponent<AudioSource>().pitch = pitch;
                 GetComponent<AudioSource>().Play();
             }
-            else if (movementType == MovementType.Rotate)
+            else if (aSource && movementType == MovementType.Rotate)
             {
                 GetComponent<AudioSource>().volume = PlayerPrefs.GetFloat("SFXVolume") * 2;
                 GetComponent<AudioSource>().clip = closetclip;

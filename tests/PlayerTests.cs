@@ -176,6 +176,12 @@ public class PlayerTests : GameTest
         PlayerPrefs.SetFloat("SFXVolume", 0.9f);
         Rig.Click();
         Assert.Equal(1f, sound.volume);
+
+        Object.Destroy(sound);
+        Engine.Run(0.6f);
+        Rig.Click(); // with no sound left it still slides shut
+        Engine.Run(0.6f);
+        Assert.Equal(1f, drawer.transform.localPosition.z, 3);
     }
 
     [Fact]

@@ -367,8 +367,27 @@ namespace SmartFPController
                     GetComponent<AudioSource>().clip = CantExamine;
                     GetComponent<AudioSource>().volume = 1;
                     GetComponent<AudioSource>().Play();
-                    // With no copy to show, nothing is examined and physics runs on.
+                    // With no copy to show, nothing is examined and physics runs on; the copy's
+                    // mesh, scale and roots below are set only where a copy exists.
                     Physics.autoSimulation = true;
+                    if (raycasted_obj.GetComponent<ES_InteractObject>().TargetExaminableObject != null)
+                    {
+                    Mesh mesh = raycasted_obj.GetComponent<MeshFilter>().mesh;    // get the mesh of that object
+                    raycasted_obj.GetComponent<ES_InteractObject>().TargetExaminableObject.GetComponent<MeshFilter>().mesh = mesh;
+                    if (raycasted_obj.GetComponent<ES_InteractObject>().TargetExaminableObject.name == "EVEYTHING" || raycasted_obj.GetComponent<ES_InteractObject>().TargetExaminableObject.name == "EVEYTHING UPSIDE" || raycasted_obj.GetComponent<ES_InteractObject>().TargetExaminableObject.name == "CHEAT")
+                    {
+                        raycasted_obj.GetComponent<ES_InteractObject>().TargetExaminableObject.transform.localScale = raycasted_obj.GetComponent<ES_InteractObject>().scale;
+                    }
+                    if (raycasted_obj.GetComponent<ES_InteractObject>().TargetExaminableObject.name == "CHEAT")
+                    {
+                        temp = raycasted_obj.GetComponent<ES_InteractObject>().TargetExaminableObject.transform.position;
+                        raycasted_obj.GetComponent<ES_InteractObject>().TargetExaminableObject.transform.parent.position.Set(0, 0, 0);
+                        raycasted_obj.GetComponent<ES_InteractObject>().TargetExaminableObject.transform.position = temp;
+                    }
+                    raycasted_obj.GetComponent<ES_InteractObject>().TargetExaminableObject.GetComponent<ES_ExaminableObjectSettings>().rootx = raycasted_obj.GetComponent<ES_InteractObject>().rootx;
+                    raycasted_obj.GetComponent<ES_InteractObject>().TargetExaminableObject.GetComponent<ES_ExaminableObjectSettings>().rooty = raycasted_obj.GetComponent<ES_InteractObject>().rooty;
+                    Debug.Log(raycasted_obj.GetComponent<ES_InteractObject>().TargetExaminableObject.GetComponent<ES_ExaminableObjectSettings>().rootx);
+                    }
                 }
                 else
                 {
