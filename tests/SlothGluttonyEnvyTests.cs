@@ -381,6 +381,7 @@ public class SlothGluttonyEnvyTests : GameTest
         Rig.Click(KeyCode.Mouse1);
         Engine.Run(0.1f);
         Assert.True(rig.Player.GetComponent<FirstPersonController>().enabled && rig.Player.GetComponent<SmartInputManager>().enabled && rig.Crosshair.activeSelf);
+        Assert.Equal(Vector3.zero, rig.Camera.transform.position);
     }
 
     static cardpuzzle Cards(bool tapeShown)
