@@ -111,8 +111,8 @@ public class checkfordiploma : MonoBehaviour
         // Camera.main must point to the player camera again before it is moved back to the saved
         // pose.
         player.SetActive(true);
-        Camera.main.transform.position = Vector3.Lerp(Camera.main.transform.position, camoldpos, 1);
-        Camera.main.transform.rotation = Quaternion.Lerp(Camera.main.transform.rotation, camoldrot, 1);
+        Camera.main.transform.position = camoldpos;
+        Camera.main.transform.rotation = camoldrot;
         yield return new WaitForSeconds(1);
         eatratcam.SetActive(false);
 

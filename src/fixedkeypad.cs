@@ -174,9 +174,9 @@ public class fixedkeypad : MonoBehaviour {
     /// </summary>
     IEnumerator gobackem()
     {
-        // With a factor of one, Lerp returns the saved pose, so the camera is put back where it was.
-        Camera.main.transform.position = Vector3.Lerp(Camera.main.transform.position, oldcamoldpos, 1);
-        Camera.main.transform.rotation = Quaternion.Lerp(Camera.main.transform.rotation, oldcamoldrot, 1);
+        // The camera is put back on the pose saved when looking began.
+        Camera.main.transform.position = oldcamoldpos;
+        Camera.main.transform.rotation = oldcamoldrot;
 
         // Only restores input if looking had disabled it, so the cursor is not blocked twice.
         if (!player.GetComponent<SmartInputManager>().enabled)

@@ -165,8 +165,8 @@ public class greedsafe : MonoBehaviour
         if (Camera.main != null)
         {
             
-            Camera.main.transform.position = Vector3.Lerp(Camera.main.transform.position, oldcamoldpos, 1);
-            Camera.main.transform.rotation = Quaternion.Lerp(Camera.main.transform.rotation, oldcamoldrot, 1);
+            Camera.main.transform.position = oldcamoldpos;
+            Camera.main.transform.rotation = oldcamoldrot;
             anim = false;
             goback = false;
             

@@ -259,9 +259,9 @@ public class laptop : MonoBehaviour
 
     IEnumerator gobackem()
     {
-        // A factor of one puts the camera back on the saved pose before control comes back.
-        Camera.main.transform.position = Vector3.Lerp(Camera.main.transform.position, oldcamoldpos, 1);
-        Camera.main.transform.rotation = Quaternion.Lerp(Camera.main.transform.rotation, oldcamoldrot, 1);
+        // The camera is put back on the saved pose before control comes back.
+        Camera.main.transform.position = oldcamoldpos;
+        Camera.main.transform.rotation = oldcamoldrot;
         yield return new WaitForSeconds(0);
         // Re-enables input only if it is still off, so overlapping coroutines do not repeat the
         // work.

@@ -210,8 +210,8 @@ public class lastkeypad : MonoBehaviour
     /// </summary>
     IEnumerator gobackem()
     {
-            Camera.main.transform.position = Vector3.Lerp(Camera.main.transform.position, oldcamoldpos, 1);
-            Camera.main.transform.rotation = Quaternion.Lerp(Camera.main.transform.rotation, oldcamoldrot, 1);
+            Camera.main.transform.position = oldcamoldpos;
+            Camera.main.transform.rotation = oldcamoldrot;
             looking = false;
             goback = false;
             yield return new WaitForSeconds(0.4f);

@@ -165,7 +165,7 @@ namespace UnityEngine
                 foreach (var mb in go.components.OfType<MonoBehaviour>().ToList())
                 {
                     if (mb.enabled) Send(mb, now ? "OnEnable" : "OnDisable");
-                    if (!now) routines.Where(r => r.owner == mb).ToList().ForEach(r => r.done = true);
+                    if (!now) mb.StopAllCoroutines();
                 }
             }
         }
