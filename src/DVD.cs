@@ -170,14 +170,14 @@ public class DVD : MonoBehaviour
     /// </summary>
     string RemoveNumbers(string text)
     {
-        string yourString = string.Empty;
+        string letters = string.Empty;
         string numbers = string.Empty;
         for (int i = 0; i < text.Length; i++)
         {
             // 48 to 57 are the character codes of '0' to '9'.
             if (text[i] < 48 || text[i] > 57)
             {
-                yourString += text[i];
+                letters += text[i];
             }
             else
             {
@@ -186,7 +186,7 @@ public class DVD : MonoBehaviour
             }
         }
         num = int.Parse(numbers);
-        return yourString;
+        return letters;
     
     }
 }

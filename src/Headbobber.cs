@@ -17,7 +17,7 @@ public class Headbobber : MonoBehaviour
         
         float horizontal = Input.GetAxis("Horizontal");
         float vertical = Input.GetAxis("Vertical");
-        Vector3 cSharpConversion = transform.localPosition;
+        Vector3 localPosition = transform.localPosition;
 
         // Timer resets while idle so the bob restarts from the zero of the sine wave.
         if (Mathf.Abs(horizontal) == 0f && Mathf.Abs(vertical) == 0f)
@@ -42,13 +42,13 @@ public class Headbobber : MonoBehaviour
             float totalAxes = Mathf.Abs(horizontal) + Mathf.Abs(vertical);
             totalAxes = Mathf.Clamp(totalAxes, 0.0f, 1.0f);
             translateChange = totalAxes * translateChange;
-            cSharpConversion.y = midpoint + translateChange;
+            localPosition.y = midpoint + translateChange;
         }
         else
         {
-            cSharpConversion.y = midpoint;
+            localPosition.y = midpoint;
         }
 
-        transform.localPosition = cSharpConversion;
+        transform.localPosition = localPosition;
     }
 }

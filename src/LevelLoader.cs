@@ -29,19 +29,19 @@ public class LevelLoader : MonoBehaviour
         winnerID = GameObject.FindGameObjectWithTag("WinnerID");
     }
 
-    public void LoadLevel(int senceIndex,string winner)
+    public void LoadLevel(int sceneIndex,string winner)
     {
         winnertext = winner;
         // Needs an object tagged "WinnerID" in the scene; winnerID is looked up once in Start, so
         // calling this before Start has run leaves it null.
         winnerID.GetComponent<winnerId>().setID(winner);
         progressText.text = "Loading " + winnertext + "...";
-        StartCoroutine(LoadAsynchronously(senceIndex));
+        StartCoroutine(LoadAsynchronously(sceneIndex));
     }
-    public void LoadChosenLevel(int secnceIndex)
+    public void LoadChosenLevel(int sceneIndex)
     {
        
-        StartCoroutine(LoadAsynchronously(secnceIndex)); 
+        StartCoroutine(LoadAsynchronously(sceneIndex)); 
 
     }
 
@@ -50,12 +50,12 @@ public class LevelLoader : MonoBehaviour
     /// The screen is turned on first so it shows during the fixed two second wait, which comes
     /// before the load even starts.
     /// </summary>
-    IEnumerator LoadAsynchronously(int senceIndex)
+    IEnumerator LoadAsynchronously(int sceneIndex)
     {
         
         LoadingScreen.SetActive(true);
         yield return new WaitForSeconds(2);
-        AsyncOperation operation = SceneManager.LoadSceneAsync(senceIndex);
+        AsyncOperation operation = SceneManager.LoadSceneAsync(sceneIndex);
         // The new scene switches in as soon as it is ready, and nothing here reports progress to
         // progressText.
         operation.allowSceneActivation = true;

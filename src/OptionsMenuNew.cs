@@ -17,7 +17,7 @@ public class OptionsMenuNew : MonoBehaviour {
     /// These are cached slider values. The volume and FOV handlers read their slider into the
     /// cache, then save it to PlayerPrefs.
     /// </summary>
-    private float sliderValue = 0.3f, sliderValueSFX = 0.5f, sliderValueVoulme = 0.5f, sliderValueFOV = 0.5f;
+    private float sliderValue = 0.3f, sliderValueSFX = 0.5f, sliderValueVoice = 0.5f, sliderValueFOV = 0.5f;
     private float sliderFOV = 60f;
 
     private float Sensitivity = 0.5f;
@@ -103,7 +103,7 @@ public class OptionsMenuNew : MonoBehaviour {
 
         sliderValue = PlayerPrefs.GetFloat("MusicVolume");
         sliderValueSFX = PlayerPrefs.GetFloat("SFXVolume");
-        sliderValueVoulme = PlayerPrefs.GetFloat("VoiceVolume");
+        sliderValueVoice = PlayerPrefs.GetFloat("VoiceVolume");
         sliderValueFOV = PlayerPrefs.GetFloat("ValueFOV");
 
         // Look sensitivity comes from GameSettings, not PlayerPrefs.
@@ -579,8 +579,8 @@ public class OptionsMenuNew : MonoBehaviour {
 
     public void VoiceSlider()
     {
-        sliderValueVoulme = voiceSlider.GetComponent<Slider>().value;
-        PlayerPrefs.SetFloat("VoiceVolume", sliderValueVoulme);
+        sliderValueVoice = voiceSlider.GetComponent<Slider>().value;
+        PlayerPrefs.SetFloat("VoiceVolume", sliderValueVoice);
     }
 
     public void FOVSlider()

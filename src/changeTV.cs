@@ -153,7 +153,7 @@ public class changeTV : MonoBehaviour
                 if (working == true && newLoop == true)
                 {
                     StopAllCoroutines();
-                    StartCoroutine(Example());
+                    StartCoroutine(Slideshow());
                     newLoop = false;
                 }
             }
@@ -197,7 +197,7 @@ public class changeTV : MonoBehaviour
     /// One slideshow step takes about 3 seconds: wait, show the next texture for 1 second, then
     /// noise for 1 second. It restarts itself while working and unsolved.
     /// </summary>
-    IEnumerator Example()
+    IEnumerator Slideshow()
     {
         if (channel == 1)
         {
@@ -231,7 +231,7 @@ public class changeTV : MonoBehaviour
         // Turning the remote off lets the current step finish and then stops the loop.
         if (working == true && solvedpuzzle == false)
         {
-            StartCoroutine(Example());
+            StartCoroutine(Slideshow());
         }
         else if (working == true && solvedpuzzle == true)
         {

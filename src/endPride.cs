@@ -17,7 +17,7 @@ public class endPride : MonoBehaviour
     bool Started = false;
     bool loading = false;
     Text endText;
-    bool otata=false;
+    bool loadStarted=false;
     
     GameObject crosshair;
 
@@ -50,10 +50,10 @@ public class endPride : MonoBehaviour
                     Destroy(GameObject.FindGameObjectWithTag("WinnerID"));
 
                     // Guard so the 8 s load coroutine starts only once while Update keeps running.
-                    if (otata==false)
+                    if (loadStarted==false)
                     {
                        
-                        otata = true;
+                        loadStarted = true;
                         StartCoroutine(LoadAsynchronously(0));
                             
                     }
@@ -84,58 +84,58 @@ public class endPride : MonoBehaviour
     {
         // Maps the winner name to a build index, for example "Wrath" gives 5; unknown names stay
         // 0, the menu, and the marker is destroyed.
-        int senceIndex = 0;
+        int sceneIndex = 0;
         if (winnerId == "Pride")
         {
             
-            senceIndex = 2;
+            sceneIndex = 2;
 
         }
         if (winnerId == "Gluttony")
         {
            
-            senceIndex = 3;
+            sceneIndex = 3;
 
         }
         if (winnerId == "Sloth")
         {
             
-            senceIndex = 4;
+            sceneIndex = 4;
 
         }
         if (winnerId == "Wrath")
         {
             
-            senceIndex = 5;
+            sceneIndex = 5;
 
         }
         if (winnerId == "Envy")
         {
             
-            senceIndex = 6;
+            sceneIndex = 6;
 
         }
         if (winnerId == "Lust")
         {
            
-            senceIndex = 7;
+            sceneIndex = 7;
 
         }
         if (winnerId == "Greed")
         {
-            senceIndex = 8;
+            sceneIndex = 8;
         }
-        if(senceIndex == 0)
+        if(sceneIndex == 0)
         Destroy(GameObject.FindGameObjectWithTag("WinnerID"));
         yield return new WaitForSeconds(5.0f);
         Time.timeScale = 1.0f;
-        AsyncOperation operation = SceneManager.LoadSceneAsync(senceIndex);
+        AsyncOperation operation = SceneManager.LoadSceneAsync(sceneIndex);
         operation.allowSceneActivation = true;
        
     }
-    IEnumerator LoadAsynchronously(int senceIndex)
+    IEnumerator LoadAsynchronously(int sceneIndex)
     {
-        AsyncOperation operation = SceneManager.LoadSceneAsync(senceIndex);
+        AsyncOperation operation = SceneManager.LoadSceneAsync(sceneIndex);
         // The menu is loaded in the background but held until 8 s have passed so the end screen
         // stays up.
         operation.allowSceneActivation = false;
