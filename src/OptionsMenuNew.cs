@@ -128,12 +128,12 @@ public class OptionsMenuNew : MonoBehaviour {
         // is resized on every Start, including each language refresh.
         if (Screen.fullScreen)
         {
-            fullscreentext.GetComponent<Text>().text = on.ToString();
+            fullscreentext.GetComponent<Text>().text = on;
             Screen.SetResolution(Screen.currentResolution.width, Screen.currentResolution.height, true);
         }
         else if (!Screen.fullScreen)
         {
-            fullscreentext.GetComponent<Text>().text = off.ToString();
+            fullscreentext.GetComponent<Text>().text = off;
             Screen.SetResolution(Screen.currentResolution.width, Screen.currentResolution.height, false);
         }
 
@@ -255,9 +255,9 @@ public class OptionsMenuNew : MonoBehaviour {
             QualitySettings.shadowCascades = 0;
             QualitySettings.shadowDistance = 0;
             QualitySettings.shadows = ShadowQuality.Disable;
-            shadowofftext.GetComponent<Text>().text = off.ToString() + "*";
-            shadowlowtext.GetComponent<Text>().text = low.ToString();
-            shadowhightext.GetComponent<Text>().text = high.ToString();
+            shadowofftext.GetComponent<Text>().text = off + "*";
+            shadowlowtext.GetComponent<Text>().text = low;
+            shadowhightext.GetComponent<Text>().text = high;
 
             shadowofftextLINE.gameObject.SetActive(true);
             shadowlowtextLINE.gameObject.SetActive(false);
@@ -269,9 +269,9 @@ public class OptionsMenuNew : MonoBehaviour {
             QualitySettings.shadowDistance = 75;
             QualitySettings.shadowResolution = ShadowResolution.Low;
             QualitySettings.shadows = ShadowQuality.HardOnly;
-            shadowofftext.GetComponent<Text>().text = off.ToString();
-            shadowlowtext.GetComponent<Text>().text = low.ToString() + "*";
-            shadowhightext.GetComponent<Text>().text = high.ToString();
+            shadowofftext.GetComponent<Text>().text = off;
+            shadowlowtext.GetComponent<Text>().text = low + "*";
+            shadowhightext.GetComponent<Text>().text = high;
 
             shadowofftextLINE.gameObject.SetActive(false);
             shadowlowtextLINE.gameObject.SetActive(true);
@@ -284,9 +284,9 @@ public class OptionsMenuNew : MonoBehaviour {
             QualitySettings.shadowDistance = 150;
             QualitySettings.shadowResolution = ShadowResolution.High;
             QualitySettings.shadows = ShadowQuality.All;
-            shadowofftext.GetComponent<Text>().text = off.ToString();
-            shadowlowtext.GetComponent<Text>().text = low.ToString();
-            shadowhightext.GetComponent<Text>().text = high.ToString() + "*";
+            shadowofftext.GetComponent<Text>().text = off;
+            shadowlowtext.GetComponent<Text>().text = low;
+            shadowhightext.GetComponent<Text>().text = high + "*";
             shadowofftextLINE.gameObject.SetActive(false);
             shadowlowtextLINE.gameObject.SetActive(false);
             shadowhightextLINE.gameObject.SetActive(true);
@@ -320,21 +320,21 @@ public class OptionsMenuNew : MonoBehaviour {
         if (!GameSettings.InvertLookX)
         {
 
-            invertmouseXtext.GetComponent<Text>().text = off.ToString();
+            invertmouseXtext.GetComponent<Text>().text = off;
         }
         else if (GameSettings.InvertLookX)
         {
 
-            invertmouseXtext.GetComponent<Text>().text = on.ToString();
+            invertmouseXtext.GetComponent<Text>().text = on;
         }
 
         if (!GameSettings.InvertLookY)
         {
-            invertmouseYtext.GetComponent<Text>().text = off.ToString();
+            invertmouseYtext.GetComponent<Text>().text = off;
         }
         else if (GameSettings.InvertLookY)
         {
-            invertmouseYtext.GetComponent<Text>().text = on.ToString();
+            invertmouseYtext.GetComponent<Text>().text = on;
         }
 
 
@@ -342,24 +342,24 @@ public class OptionsMenuNew : MonoBehaviour {
         if (PlayerPrefs.GetInt("MotionBlur") == 0)
         {
 
-            motionblurtext.GetComponent<Text>().text = on.ToString();
+            motionblurtext.GetComponent<Text>().text = on;
         }
         else if (PlayerPrefs.GetInt("MotionBlur") == 1)
         {
 
-            motionblurtext.GetComponent<Text>().text = off.ToString();
+            motionblurtext.GetComponent<Text>().text = off;
 
         }
 
         if (PlayerPrefs.GetInt("subtitles") == 0)
         {
 
-            subtitlestext.GetComponent<Text>().text = on.ToString();
+            subtitlestext.GetComponent<Text>().text = on;
         }
         else if (PlayerPrefs.GetInt("subtitles") == 1)
         {
 
-            subtitlestext.GetComponent<Text>().text = off.ToString();
+            subtitlestext.GetComponent<Text>().text = off;
 
         }
 
@@ -367,12 +367,12 @@ public class OptionsMenuNew : MonoBehaviour {
         if (PlayerPrefs.GetInt("AmbientOcclusion") == 0)
         {
 
-            ambientocclusiontext.GetComponent<Text>().text = on.ToString();
+            ambientocclusiontext.GetComponent<Text>().text = on;
         }
         else if (PlayerPrefs.GetInt("AmbientOcclusion") == 1)
         {
 
-            ambientocclusiontext.GetComponent<Text>().text = off.ToString();
+            ambientocclusiontext.GetComponent<Text>().text = off;
 
         }
 
@@ -381,12 +381,12 @@ public class OptionsMenuNew : MonoBehaviour {
         if (PlayerPrefs.GetInt("Bloom") == 0)
         {
 
-            bloomtext.GetComponent<Text>().text = on.ToString();
+            bloomtext.GetComponent<Text>().text = on;
         }
         else if (PlayerPrefs.GetInt("Bloom") == 1)
         {
 
-            bloomtext.GetComponent<Text>().text = off.ToString();
+            bloomtext.GetComponent<Text>().text = off;
 
         }
 
@@ -395,14 +395,14 @@ public class OptionsMenuNew : MonoBehaviour {
         {
 
             QualitySettings.vSyncCount = 0;
-            vsynctext.GetComponent<Text>().text = off.ToString();
+            vsynctext.GetComponent<Text>().text = off;
         }
         else if (PlayerPrefs.GetInt("vSync") == 1)
         {
 
             QualitySettings.vSyncCount = 1;
 
-            vsynctext.GetComponent<Text>().text = on.ToString();
+            vsynctext.GetComponent<Text>().text = on;
 
         }
 
@@ -412,9 +412,9 @@ public class OptionsMenuNew : MonoBehaviour {
         {
 
             QualitySettings.masterTextureLimit = 2;
-            texturelowtext.GetComponent<Text>().text = low.ToString() + "*";
-            texturemedtext.GetComponent<Text>().text = med.ToString();
-            texturehightext.GetComponent<Text>().text = high.ToString();
+            texturelowtext.GetComponent<Text>().text = low + "*";
+            texturemedtext.GetComponent<Text>().text = med;
+            texturehightext.GetComponent<Text>().text = high;
 
 
         }
@@ -422,9 +422,9 @@ public class OptionsMenuNew : MonoBehaviour {
         {
 
             QualitySettings.masterTextureLimit = 1;
-            texturelowtext.GetComponent<Text>().text = low.ToString();
-            texturemedtext.GetComponent<Text>().text = med.ToString() + "*";
-            texturehightext.GetComponent<Text>().text = high.ToString();
+            texturelowtext.GetComponent<Text>().text = low;
+            texturemedtext.GetComponent<Text>().text = med + "*";
+            texturehightext.GetComponent<Text>().text = high;
 
         }
 
@@ -432,9 +432,9 @@ public class OptionsMenuNew : MonoBehaviour {
         {
 
             QualitySettings.masterTextureLimit = 0;
-            texturelowtext.GetComponent<Text>().text = low.ToString();
-            texturemedtext.GetComponent<Text>().text = med.ToString();
-            texturehightext.GetComponent<Text>().text = high.ToString() + "*";
+            texturelowtext.GetComponent<Text>().text = low;
+            texturemedtext.GetComponent<Text>().text = med;
+            texturehightext.GetComponent<Text>().text = high + "*";
 
         }
 
@@ -444,7 +444,7 @@ public class OptionsMenuNew : MonoBehaviour {
         {
 
             QualitySettings.antiAliasing = 0;
-            aaofftext.GetComponent<Text>().text = off.ToString() + "*";
+            aaofftext.GetComponent<Text>().text = off + "*";
             aa2xtext.GetComponent<Text>().text = "2x";
             aa4xtext.GetComponent<Text>().text = "4x";
             aa8xtext.GetComponent<Text>().text = "8x";
@@ -455,7 +455,7 @@ public class OptionsMenuNew : MonoBehaviour {
 
             QualitySettings.antiAliasing = 2;
 
-            aaofftext.GetComponent<Text>().text = off.ToString();
+            aaofftext.GetComponent<Text>().text = off;
             aa2xtext.GetComponent<Text>().text = "2X";
             aa4xtext.GetComponent<Text>().text = "4x";
             aa8xtext.GetComponent<Text>().text = "8x";
@@ -465,7 +465,7 @@ public class OptionsMenuNew : MonoBehaviour {
         else if (PlayerPrefs.GetInt("antiALevel") == 2)
         {
             QualitySettings.antiAliasing = 4;
-            aaofftext.GetComponent<Text>().text = off.ToString();
+            aaofftext.GetComponent<Text>().text = off;
             aa2xtext.GetComponent<Text>().text = "2x";
             aa4xtext.GetComponent<Text>().text = "4X";
             aa8xtext.GetComponent<Text>().text = "8x";
@@ -477,7 +477,7 @@ public class OptionsMenuNew : MonoBehaviour {
 
             QualitySettings.antiAliasing = 8;
 
-            aaofftext.GetComponent<Text>().text = off.ToString();
+            aaofftext.GetComponent<Text>().text = off;
             aa2xtext.GetComponent<Text>().text = "2x";
             aa4xtext.GetComponent<Text>().text = "4x";
             aa8xtext.GetComponent<Text>().text = "8X";
@@ -551,11 +551,11 @@ public class OptionsMenuNew : MonoBehaviour {
         if (Screen.fullScreen)
         {
 
-            fullscreentext.GetComponent<Text>().text = off.ToString();
+            fullscreentext.GetComponent<Text>().text = off;
         }
         else if (!Screen.fullScreen)
         {
-            fullscreentext.GetComponent<Text>().text = on.ToString();
+            fullscreentext.GetComponent<Text>().text = on;
            
         }
 
@@ -614,9 +614,9 @@ public class OptionsMenuNew : MonoBehaviour {
         QualitySettings.shadowCascades = 0;
         QualitySettings.shadowDistance = 0;
         QualitySettings.shadows = ShadowQuality.Disable;
-        shadowofftext.GetComponent<Text>().text = off.ToString() + "*";
-        shadowlowtext.GetComponent<Text>().text = low.ToString();
-        shadowhightext.GetComponent<Text>().text = high.ToString();
+        shadowofftext.GetComponent<Text>().text = off + "*";
+        shadowlowtext.GetComponent<Text>().text = low;
+        shadowhightext.GetComponent<Text>().text = high;
 
         shadowofftextLINE.gameObject.SetActive(true);
         shadowlowtextLINE.gameObject.SetActive(false);
@@ -630,9 +630,9 @@ public class OptionsMenuNew : MonoBehaviour {
         QualitySettings.shadows = ShadowQuality.HardOnly;
         QualitySettings.shadowCascades = 2;
         QualitySettings.shadowDistance = 75;
-        shadowofftext.GetComponent<Text>().text = off.ToString();
-        shadowlowtext.GetComponent<Text>().text = low.ToString() + "*";
-        shadowhightext.GetComponent<Text>().text = high.ToString();
+        shadowofftext.GetComponent<Text>().text = off;
+        shadowlowtext.GetComponent<Text>().text = low + "*";
+        shadowhightext.GetComponent<Text>().text = high;
 
         shadowofftextLINE.gameObject.SetActive(false);
         shadowlowtextLINE.gameObject.SetActive(true);
@@ -646,9 +646,9 @@ public class OptionsMenuNew : MonoBehaviour {
         QualitySettings.shadows = ShadowQuality.All;
         QualitySettings.shadowCascades = 4;
         QualitySettings.shadowDistance = 150;
-        shadowofftext.GetComponent<Text>().text = off.ToString();
-        shadowlowtext.GetComponent<Text>().text = low.ToString();
-        shadowhightext.GetComponent<Text>().text = high.ToString() + "*";
+        shadowofftext.GetComponent<Text>().text = off;
+        shadowlowtext.GetComponent<Text>().text = low;
+        shadowhightext.GetComponent<Text>().text = high + "*";
         shadowofftextLINE.gameObject.SetActive(false);
         shadowlowtextLINE.gameObject.SetActive(false);
         shadowhightextLINE.gameObject.SetActive(true);
@@ -669,14 +669,14 @@ public class OptionsMenuNew : MonoBehaviour {
 
             QualitySettings.vSyncCount = 1;
 
-            vsynctext.GetComponent<Text>().text = on.ToString();
+            vsynctext.GetComponent<Text>().text = on;
         }
         else if (PlayerPrefs.GetInt("vSync") == 1)
         {
 
             PlayerPrefs.SetInt("vSync", 0);
             QualitySettings.vSyncCount = 0;
-            vsynctext.GetComponent<Text>().text = off.ToString();
+            vsynctext.GetComponent<Text>().text = off;
 
         }
 
@@ -696,12 +696,12 @@ public class OptionsMenuNew : MonoBehaviour {
         if (!GameSettings.InvertLookX)
         {
             GameSettings.InvertLookX = true;
-            invertmouseXtext.GetComponent<Text>().text = on.ToString();
+            invertmouseXtext.GetComponent<Text>().text = on;
         }
         else if (GameSettings.InvertLookX)
         {
             GameSettings.InvertLookX = false;
-            invertmouseXtext.GetComponent<Text>().text = off.ToString();
+            invertmouseXtext.GetComponent<Text>().text = off;
         }
     }
 
@@ -710,12 +710,12 @@ public class OptionsMenuNew : MonoBehaviour {
         if (!GameSettings.InvertLookY)
         {
             GameSettings.InvertLookY = true;
-            invertmouseYtext.GetComponent<Text>().text = on.ToString();
+            invertmouseYtext.GetComponent<Text>().text = on;
         }
         else if (GameSettings.InvertLookY)
         {
             GameSettings.InvertLookY = false;
-            invertmouseYtext.GetComponent<Text>().text = off.ToString();
+            invertmouseYtext.GetComponent<Text>().text = off;
         }
     }
 
@@ -729,13 +729,13 @@ public class OptionsMenuNew : MonoBehaviour {
         {
             PlayerPrefs.SetInt("MotionBlur", 1);
 
-            motionblurtext.GetComponent<Text>().text = off.ToString();
+            motionblurtext.GetComponent<Text>().text = off;
         }
         else if (PlayerPrefs.GetInt("MotionBlur") == 1)
         {
             PlayerPrefs.SetInt("MotionBlur", 0);
 
-            motionblurtext.GetComponent<Text>().text = on.ToString();
+            motionblurtext.GetComponent<Text>().text = on;
 
         }
     }
@@ -747,14 +747,14 @@ public class OptionsMenuNew : MonoBehaviour {
 
             PlayerPrefs.SetInt("subtitles", 1);
 
-            subtitlestext.GetComponent<Text>().text = off.ToString();
+            subtitlestext.GetComponent<Text>().text = off;
         }
         else if (PlayerPrefs.GetInt("subtitles") == 1)
         {
 
             PlayerPrefs.SetInt("subtitles", 0);
 
-            subtitlestext.GetComponent<Text>().text = on.ToString();
+            subtitlestext.GetComponent<Text>().text = on;
 
         }
     }
@@ -764,13 +764,13 @@ public class OptionsMenuNew : MonoBehaviour {
         {
             PlayerPrefs.SetInt("AmbientOcclusion", 1);
 
-            ambientocclusiontext.GetComponent<Text>().text = off.ToString();
+            ambientocclusiontext.GetComponent<Text>().text = off;
         }
         else if (PlayerPrefs.GetInt("AmbientOcclusion") == 1)
         {
             PlayerPrefs.SetInt("AmbientOcclusion", 0);
 
-            ambientocclusiontext.GetComponent<Text>().text = on.ToString();
+            ambientocclusiontext.GetComponent<Text>().text = on;
 
         }
     }
@@ -781,13 +781,13 @@ public class OptionsMenuNew : MonoBehaviour {
         {
             PlayerPrefs.SetInt("Bloom", 1);
 
-            bloomtext.GetComponent<Text>().text = off.ToString();
+            bloomtext.GetComponent<Text>().text = off;
         }
         else if (PlayerPrefs.GetInt("Bloom") == 1)
         {
             PlayerPrefs.SetInt("Bloom", 0);
 
-            bloomtext.GetComponent<Text>().text = on.ToString();
+            bloomtext.GetComponent<Text>().text = on;
 
         }
     }
@@ -801,27 +801,27 @@ public class OptionsMenuNew : MonoBehaviour {
     {
         PlayerPrefs.SetInt("Textures", 2);
         QualitySettings.masterTextureLimit = 2;
-        texturelowtext.GetComponent<Text>().text = low.ToString() + "*";
-        texturemedtext.GetComponent<Text>().text = med.ToString();
-        texturehightext.GetComponent<Text>().text = high.ToString();
+        texturelowtext.GetComponent<Text>().text = low + "*";
+        texturemedtext.GetComponent<Text>().text = med;
+        texturehightext.GetComponent<Text>().text = high;
     }
 
     public void TexturesMed()
     {
         PlayerPrefs.SetInt("Textures", 1);
         QualitySettings.masterTextureLimit = 1;
-        texturelowtext.GetComponent<Text>().text = low.ToString();
-        texturemedtext.GetComponent<Text>().text = med.ToString() + "*";
-        texturehightext.GetComponent<Text>().text = high.ToString();
+        texturelowtext.GetComponent<Text>().text = low;
+        texturemedtext.GetComponent<Text>().text = med + "*";
+        texturehightext.GetComponent<Text>().text = high;
     }
 
     public void TexturesHigh()
     {
         PlayerPrefs.SetInt("Textures", 0);
         QualitySettings.masterTextureLimit = 0;
-        texturelowtext.GetComponent<Text>().text = low.ToString();
-        texturemedtext.GetComponent<Text>().text = med.ToString();
-        texturehightext.GetComponent<Text>().text = high.ToString() + "*";
+        texturelowtext.GetComponent<Text>().text = low;
+        texturemedtext.GetComponent<Text>().text = med;
+        texturehightext.GetComponent<Text>().text = high + "*";
     }
 
     /// <summary>
@@ -832,7 +832,7 @@ public class OptionsMenuNew : MonoBehaviour {
     {
         PlayerPrefs.SetInt("antiALevel", 0);
         QualitySettings.antiAliasing = 0;
-        aaofftext.GetComponent<Text>().text = off.ToString() + "*";
+        aaofftext.GetComponent<Text>().text = off + "*";
         aa2xtext.GetComponent<Text>().text = "2x";
         aa4xtext.GetComponent<Text>().text = "4x";
         aa8xtext.GetComponent<Text>().text = "8x";
@@ -842,7 +842,7 @@ public class OptionsMenuNew : MonoBehaviour {
     {
         PlayerPrefs.SetInt("antiALevel", 1);
         QualitySettings.antiAliasing = 2;
-        aaofftext.GetComponent<Text>().text = off.ToString();
+        aaofftext.GetComponent<Text>().text = off;
         aa2xtext.GetComponent<Text>().text = "2X";
         aa4xtext.GetComponent<Text>().text = "4x";
         aa8xtext.GetComponent<Text>().text = "8x";
@@ -852,7 +852,7 @@ public class OptionsMenuNew : MonoBehaviour {
     {
         PlayerPrefs.SetInt("antiALevel", 2);
         QualitySettings.antiAliasing = 4;
-        aaofftext.GetComponent<Text>().text = off.ToString();
+        aaofftext.GetComponent<Text>().text = off;
         aa2xtext.GetComponent<Text>().text = "2x";
         aa4xtext.GetComponent<Text>().text = "4X";
         aa8xtext.GetComponent<Text>().text = "8x";
@@ -861,7 +861,7 @@ public class OptionsMenuNew : MonoBehaviour {
     {
         PlayerPrefs.SetInt("antiALevel", 3);
         QualitySettings.antiAliasing =8;
-        aaofftext.GetComponent<Text>().text = off.ToString();
+        aaofftext.GetComponent<Text>().text = off;
         aa2xtext.GetComponent<Text>().text = "2x";
         aa4xtext.GetComponent<Text>().text = "4x";
         aa8xtext.GetComponent<Text>().text = "8X";

@@ -39,12 +39,12 @@ public class checkLocalize : MonoBehaviour
         if (Localize.Instance.Lang == Localize.Language.English)
         {
             Debug.Log("AA");
-            gameObject.GetComponent<Text>().text = english.ToString();
+            gameObject.GetComponent<Text>().text = english;
         }
         else if (Localize.Instance.Lang == Localize.Language.Hebrew)
         {
             Debug.Log("AB");
-            gameObject.GetComponent<Text>().text = hebrew.ToString();
+            gameObject.GetComponent<Text>().text = hebrew;
         }
     }
 }

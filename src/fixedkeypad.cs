@@ -41,13 +41,13 @@ public class fixedkeypad : MonoBehaviour {
         else
         {
             // Any value other than SUBMIT or CLEAR is appended, so the entry has no length limit.
-            DisplayText.text += string.Empty + key.ToString();
+            DisplayText.text += key;
         }
     }
     private void submit()
     {
         // Exact text compare: "2497" matches, "02497" or "249" do not.
-        if (DisplayText.text != answer.ToString())
+        if (DisplayText.text != answer)
         {
             //* if the answer is not correct say so
             DisplayText.text = "DENIED";

@@ -62,7 +62,7 @@ public class lastkeypad : MonoBehaviour
         else
         {
             // Length is not capped; extra digits just make the submission fail.
-            DisplayText.text += "" + key;
+            DisplayText.text += key;
         }
     }
 

@@ -48,8 +48,8 @@ public class timer : MonoBehaviour
             // For t = 125.7 this gives "02:05".
             string minutes = ((int)t / 60).ToString();
             string seconds = ((int)t % 60).ToString();
-            if (seconds.ToString().Length < 2) { seconds = "0" + seconds; }
-            if (minutes.ToString().Length < 2) { minutes = "0" + minutes; }
+            if (seconds.Length < 2) { seconds = "0" + seconds; }
+            if (minutes.Length < 2) { minutes = "0" + minutes; }
 
             timerText.text = minutes + ":" + seconds;
             // Compared by text, so the end fires on the exact "30:00" display; minutes above 99
