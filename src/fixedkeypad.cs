@@ -17,8 +17,8 @@ public class fixedkeypad : MonoBehaviour {
     public GameObject gobackcontrols;
     bool looking;
     GameObject exam, ExamineObjectInfoGUI,hand;
-    Vector3 camoldpos,oldcamoldpos;
-    Quaternion camoldrot, oldcamoldrot;
+    Vector3 camoldpos;
+    Quaternion camoldrot;
     GameObject player,crosshair;
     bool goback,solved,done;
 
@@ -95,12 +95,8 @@ public class fixedkeypad : MonoBehaviour {
                                 exam.GetComponent<ES_UIFade>().FadeIn();
                                 if (Input.GetKeyDown(KeyCode.E))
                                 {
-                                    // Both pairs take the same pose; gobackem only reads the old
-                                    // pair.
                                     camoldpos = Camera.main.transform.position;
                                     camoldrot = Camera.main.transform.rotation;
-                                    oldcamoldpos = Camera.main.transform.position;
-                                    oldcamoldrot = Camera.main.transform.rotation;
                                     hand.SetActive(false);
                                     looking = true;
                                     exam.GetComponent<ES_UIFade>().FadeOut();
@@ -175,8 +171,8 @@ public class fixedkeypad : MonoBehaviour {
     IEnumerator gobackem()
     {
         // The camera is put back on the pose saved when looking began.
-        Camera.main.transform.position = oldcamoldpos;
-        Camera.main.transform.rotation = oldcamoldrot;
+        Camera.main.transform.position = camoldpos;
+        Camera.main.transform.rotation = camoldrot;
 
         // Only restores input if looking had disabled it, so the cursor is not blocked twice.
         if (!player.GetComponent<SmartInputManager>().enabled)

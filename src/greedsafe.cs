@@ -24,14 +24,11 @@ public class greedsafe : MonoBehaviour
     public GameObject gobackcontrols;
     GameObject crosshair;
 
+    /// <summary>
+    /// The start pose, used by gobackem to return the camera.
+    /// </summary>
     Vector3 camoldpos;
     Quaternion camoldrot;
-
-    /// <summary>
-    /// Separate copy of the start pose used by gobackem to return the camera.
-    /// </summary>
-    Vector3 oldcamoldpos;
-    Quaternion oldcamoldrot;
 
     public int SpinnerCode1;
     public int SpinnerCode2;
@@ -85,8 +82,6 @@ public class greedsafe : MonoBehaviour
                                 {
                                     camoldpos = Camera.main.transform.position;
                                     camoldrot = Camera.main.transform.rotation;
-                                    oldcamoldpos = Camera.main.transform.position;
-                                    oldcamoldrot = Camera.main.transform.rotation;
                                     hand.SetActive(false);
                                     // Setting anim hands control to the close-up branch on the
                                     // next frame.
@@ -165,8 +160,8 @@ public class greedsafe : MonoBehaviour
         if (Camera.main != null)
         {
             
-            Camera.main.transform.position = oldcamoldpos;
-            Camera.main.transform.rotation = oldcamoldrot;
+            Camera.main.transform.position = camoldpos;
+            Camera.main.transform.rotation = camoldrot;
             anim = false;
             goback = false;
             

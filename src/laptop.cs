@@ -12,8 +12,6 @@ public class laptop : MonoBehaviour
 
     Vector3 camoldpos;
     Quaternion camoldrot;
-    Vector3 oldcamoldpos;
-    Quaternion oldcamoldrot;
 
     bool anim;
     GameObject player;
@@ -102,8 +100,6 @@ public class laptop : MonoBehaviour
                                 // The pose is saved before zooming so leaving can restore it.
                                 camoldpos = Camera.main.transform.position;
                                 camoldrot = Camera.main.transform.rotation;
-                                oldcamoldpos = Camera.main.transform.position;
-                                oldcamoldrot = Camera.main.transform.rotation;
                                 hand.SetActive(false);
                                 anim = true;
                                 exam.GetComponent<ES_UIFade>().FadeOut();
@@ -260,8 +256,8 @@ public class laptop : MonoBehaviour
     IEnumerator gobackem()
     {
         // The camera is put back on the saved pose before control comes back.
-        Camera.main.transform.position = oldcamoldpos;
-        Camera.main.transform.rotation = oldcamoldrot;
+        Camera.main.transform.position = camoldpos;
+        Camera.main.transform.rotation = camoldrot;
         yield return new WaitForSeconds(0);
         // Re-enables input only if it is still off, so overlapping coroutines do not repeat the
         // work.

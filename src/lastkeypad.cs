@@ -26,8 +26,6 @@ public class lastkeypad : MonoBehaviour
 
     Vector3 camoldpos;
     Quaternion camoldrot;
-    Vector3 oldcamoldpos;
-    Quaternion oldcamoldrot;
     GameObject player;
 
     GameObject crosshair;
@@ -124,8 +122,6 @@ public class lastkeypad : MonoBehaviour
                                     {
                                         camoldpos = Camera.main.transform.position;
                                         camoldrot = Camera.main.transform.rotation;
-                                        oldcamoldpos = Camera.main.transform.position;
-                                        oldcamoldrot = Camera.main.transform.rotation;
                                         hand.SetActive(false);
                                         looking = true;
                                         exam.GetComponent<ES_UIFade>().FadeOut();
@@ -210,8 +206,8 @@ public class lastkeypad : MonoBehaviour
     /// </summary>
     IEnumerator gobackem()
     {
-            Camera.main.transform.position = oldcamoldpos;
-            Camera.main.transform.rotation = oldcamoldrot;
+            Camera.main.transform.position = camoldpos;
+            Camera.main.transform.rotation = camoldrot;
             looking = false;
             goback = false;
             yield return new WaitForSeconds(0.4f);

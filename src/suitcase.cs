@@ -29,13 +29,10 @@ public class suitcase : MonoBehaviour
     private GameObject gobackexam;
     private GameObject crosshair;
     /// <summary>
-    /// camoldpos/camoldrot are only written here; the return trip reads oldcamoldpos/oldcamoldrot.
+    /// The start pose, read by the return trip.
     /// </summary>
     private Vector3 camoldpos;
     private Quaternion camoldrot;
-
-    private Vector3 oldcamoldpos;
-    private Quaternion oldcamoldrot;
 
     /// <summary>
     /// Digits shown by the four spinners, each kept in 0..9 by wrapping from 9 back to 0. Their
@@ -96,13 +93,10 @@ public class suitcase : MonoBehaviour
                             exam.GetComponent<ES_UIFade>().FadeIn();
                             if (Input.GetKeyDown(KeyCode.Mouse0))
                             {
+                                // The start pose is saved before anything moves, because the
+                                // return trip puts the camera back on it.
                                 camoldpos = Camera.main.transform.position;
                                 camoldrot = Camera.main.transform.rotation;
-
-                                // The start pose is saved before anything moves, because the
-                                // return trip lerps back to it.
-                                oldcamoldpos = Camera.main.transform.position;
-                                oldcamoldrot = Camera.main.transform.rotation;
                                 hand.SetActive(false);
                                 anim = true;
                                 // The click target is hidden during the close-up so it cannot be
@@ -235,8 +229,8 @@ public class suitcase : MonoBehaviour
     /// </summary>
     IEnumerator gobackem()
     {
-        Camera.main.transform.position = oldcamoldpos;
-        Camera.main.transform.rotation = oldcamoldrot;
+        Camera.main.transform.position = camoldpos;
+        Camera.main.transform.rotation = camoldrot;
         anim = false;
         goback = false;
 
