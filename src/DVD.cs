@@ -174,8 +174,7 @@ public class DVD : MonoBehaviour
         string numbers = string.Empty;
         for (int i = 0; i < text.Length; i++)
         {
-            // 48 to 57 are the character codes of '0' to '9'.
-            if (text[i] < 48 || text[i] > 57)
+            if (text[i] < '0' || text[i] > '9')
             {
                 letters += text[i];
             }

@@ -10,9 +10,9 @@ public class InteractiveObject : MonoBehaviour
     private enum MovementType { Slide, Rotate };
 
     [SerializeField]
-    private UnityEngine.Vector3 openPosition;
+    private Vector3 openPosition;
     [SerializeField]
-    private UnityEngine.Vector3 closedPosition;
+    private Vector3 closedPosition;
     [SerializeField]
     private float animationTime;
     [SerializeField]

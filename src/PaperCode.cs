@@ -158,9 +158,9 @@ public class PaperCode : MonoBehaviour
     {
         // Rotation is capped at 120 degrees per second, so at 60 fps each call moves about 2
         // degrees.
-        Quaternion rot1 = Quaternion.RotateTowards(door1.transform.rotation, Quaternion.Euler(0, -90, 0), Time.deltaTime * (4.0f * 30.0f));
+        Quaternion rot1 = Quaternion.RotateTowards(door1.transform.rotation, Quaternion.Euler(0, -90, 0), Time.deltaTime * 120);
         door1.transform.rotation = rot1;
-        Quaternion rot2 = Quaternion.RotateTowards(door2.transform.rotation, Quaternion.Euler(0, 90, 0), Time.deltaTime * (4.0f * 30.0f));
+        Quaternion rot2 = Quaternion.RotateTowards(door2.transform.rotation, Quaternion.Euler(0, 90, 0), Time.deltaTime * 120);
         door2.transform.rotation = rot2;
         yield return new WaitForSeconds(2.0f);
         openedDoors = true;
