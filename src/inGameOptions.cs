@@ -15,7 +15,7 @@ public class inGameOptions : MonoBehaviour
     public GameObject invertmousetext;
 
     /// <summary>
-    /// These defaults are overwritten by the slider values on the first Update.
+    /// These defaults are overwritten by the slider value each callback reads before saving.
     /// </summary>
     float sliderValue = 1.0f;
     float sliderValueSFX = .5f;
@@ -43,16 +43,6 @@ public class inGameOptions : MonoBehaviour
         {
             invertmousetext.GetComponent<Text>().text = "on";
         }
-    }
-
-    // Update is called once per frame
-    void Update()
-    {
-        // Values are copied every frame; the slider callbacks read their slider again before saving.
-        sliderValue = musicSlider.GetComponent<Slider>().value;
-        sliderValueSFX = sfxSlider.GetComponent<Slider>().value;
-        sliderValueXSensitivity = sensitivityXSlider.GetComponent<Slider>().value;
-        sliderValueYSensitivity = sensitivityYSlider.GetComponent<Slider>().value;
     }
 
     public void MusicSlider()
