@@ -368,7 +368,8 @@ namespace SmartFPController
                     GetComponent<AudioSource>().volume = 1;
                     GetComponent<AudioSource>().Play();
                     // With no copy to show, nothing is examined and physics runs on; the copy's
-                    // mesh, scale and roots below are set only where a copy exists.
+                    // mesh, scale and roots below sit behind a copy check that this branch never
+                    // passes, so they do not run here.
                     Physics.autoSimulation = true;
                     if (raycasted_obj.GetComponent<ES_InteractObject>().TargetExaminableObject != null)
                     {
